@@ -1,0 +1,7 @@
+namespace Assets.Script.RandomTool
+{
+    public interface IRandomObject
+    {
+        int Weight { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+    public interface IGameBehaviour
+    {
+        void NotifyLoadGame();
+        void NotifyLoadGameEnd();
+        void NotifyGameStart();
+        void NotifyGameOver();
+    }
+}

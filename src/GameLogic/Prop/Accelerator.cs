@@ -1,0 +1,43 @@
+using UnityEngine;
+
+namespace GameLogic.Prop
+{
+    public class Accelerator : LevelObject
+    {
+        public Vector3 Force;
+        Rigidbody _forceTarget;
+
+        Animation _anim;
+
+        protected override void Awake()
+        {
+            base.Awake();
+
+            _anim = GetComponentInChildren<Animation>();
+        }
+        
+        void OnTriggerEnter(Collider other)
+        {
+            if (other.gameObject.CompareTag("Player"))
+            {
+                _forceTarget = other.GetComponent<Rigidbody>();
+                _anim.Play("effect_jiasu");                
+            }
+        }
+
+        void OnTriggerStay(Collider other)
+        {
+            if (_forceTarget != null)
+            {
+                _forceTarget.AddForce(Force,ForceMode.Force);
+            }
+        }
+
+        void OnTriggerExit(Collider other)
+        {
+            _forceTarget = null;
+        }
+
+    }
+
+}

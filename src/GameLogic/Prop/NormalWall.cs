@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace GameLogic.Prop
+{
+    public class NormalWall : LevelObject
+    {
+
+    }
+}
