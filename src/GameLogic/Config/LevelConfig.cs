@@ -33,18 +33,6 @@ namespace GameLogic.Config
     }
 
     /// <summary>
-    /// level difficulty
-    /// </summary>
-    public enum ELevelDifficulty
-    {
-        Dif_1,
-        Dif_2,
-        Dif_3,
-        Dif_4,
-        Dif_Bonus
-    }
-
-    /// <summary>
     /// To store level Data
     /// </summary>
     [Serializable]
