@@ -477,7 +477,7 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if (v.GetType().IsSerializable)
+            if (v.GetType().IsDefined(typeof(SerializableAttribute), false))
             {
                 object copy = Activator.CreateInstance(v.GetType(), true);
                 CopyFields(v, copy, map);
