@@ -25,9 +25,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        static void Send(object message, LogType type)
+        static void Send(object message, LogType type, string stackTrace = "")
         {
-            Application.Log(message == null ? "Null" : message.ToString(), type);
+            Application.Log(message == null ? "Null" : message.ToString(), stackTrace, type);
         }
 
         public static void Log(object message)
@@ -47,7 +47,7 @@ namespace UnityEngine
 
         public static void LogException(Exception exception)
         {
-            Send(exception, LogType.Exception);
+            Send(exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace);
         }
     }
 
@@ -70,11 +70,11 @@ namespace UnityEngine
 
         public static string identifier { get { return "com.example.flickball"; } }
 
-        internal static void Log(string message, LogType type)
+        internal static void Log(string message, string stackTrace, LogType type)
         {
             if (logMessageReceived != null)
             {
-                logMessageReceived(message, string.Empty, type);
+                logMessageReceived(message, stackTrace, type);
             }
         }
 
