@@ -52,6 +52,7 @@ namespace GameLogic
 
         DrawForce drawForce;
         DrawForceCircle drawForceCircle;
+        DrawDownPos drawDownPos;
 
         Vector3 downPos;
 
@@ -127,6 +128,7 @@ namespace GameLogic
             rigidBody = this.transform.GetComponent<Rigidbody>();
             drawForce = DrawForce.Init(forceMaterial);
             drawForceCircle = DrawForceCircle.Init(forceMaterial);
+            drawDownPos = DrawDownPos.Init();
 
             orgPos = transform.position;
         }
@@ -168,6 +170,7 @@ namespace GameLogic
                 {
                     var ray = Camera.main.ScreenPointToRay(mousePosition);
                     downPos = CalcScreenToWorldPoint(ray, Vector3.up, transform.position);
+                    drawDownPos.SetPosition(downPos);
                     touchBall = true;
                     canAddForce = false;
                 }
@@ -228,6 +231,7 @@ namespace GameLogic
 
                 drawForce.Clear();
                 drawForceCircle.Clear();
+                drawDownPos.Clear();
                 touchBall = false;
                 canAddForce = false;
             }
