@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using DG.Tweening;
+using GameLogic;
+using GameLogic.Config;
+using GameLogic.Prop;
+using UnityEngine;
+using Xunit;
+
+// Loading (Resources), the level order (LvRandomHandler) and levels as LevelManager loads them.
+public class LevelTests
+{
+    static LevelManager Levels { get { return GameBehaviourSingleton<LevelManager>.Instance; } }
+
+    static LvRandomHandler Order { get { return MonoSingleton<LvRandomHandler>.Instance; } }
+
+    // The game scene's level part: Main with the level scripts, and the Player.
+    static void Scene(string prefs = null, bool noRandom = false)
+    {
+        TestWorld.Load(() =>
+        {
+            if (prefs != null)
+            {
+                PlayerPrefs.FilePath = prefs;
+            }
+            GameObject holder = new GameObject("Effects");
+            holder.SetActive(false);
+            GameObject main = new GameObject("Main", typeof(LevelManager), typeof(LvRandomHandler), typeof(LevelPreLoadHandler),
+                typeof(GradientByMat), typeof(EffectPoolManager), typeof(Game));
+            main.GetComponent<LvRandomHandler>().NoRandom = noRandom;
+            main.GetComponent<GradientByMat>().OriginMat = new Material((Shader)null);
+            EffectPoolManager pools = main.GetComponent<EffectPoolManager>();
+            pools.TargetEffect = new GameObject("TargetEffect");
+            pools.BombEffect = new GameObject("BombEffect");
+            pools.TargetEffect.transform.SetParent(holder.transform);
+            pools.BombEffect.transform.SetParent(holder.transform);
+            GameObject player = new GameObject("Player", typeof(Rigidbody), typeof(SphereCollider), typeof(ControllBall), typeof(ControlPlayer));
+            player.tag = "Player";
+            player.GetComponent<ControllBall>().forceMaterial = new Material((Shader)null);
+            new GameObject("Life", typeof(TextMesh)).transform.SetParent(player.transform);
+        });
+    }
+
+    [Fact]
+    public void ResourcesReadEachKindOfAsset()
+    {
+        TestWorld.Load(() => { });
+        GameObject five = Resources.Load<GameObject>("Prefabs/Level/Level_5");
+        Assert.Null(GameObject.Find("Level_5"));
+        Assert.Same(five.transform.Find("Gate_B").GetComponent<TransGate>(), five.transform.Find("Gate_A").GetComponent<TransGate>().RelativeGate);
+        Transform target = five.transform.Find("Target_1");
+        Assert.Equal(LayerMask.NameToLayer("LevelTarget"), target.gameObject.layer);
+        Assert.Equal(new Color(0.2f, 0.6f, 1, 1), target.Find("Model").GetComponent<MeshRenderer>().sharedMaterial.color);
+        Transform mover = Resources.Load<GameObject>("Prefabs/Level/Level_6").transform.Find("Mover");
+        Assert.Same(mover.gameObject, mover.GetComponent<CollisionKillTween>().NeedToKillTweenObjs[0]);
+        Assert.Equal(LoopType.Yoyo, mover.GetComponent<DOTweenAnimation>().loopType);
+        Assert.Equal(new[] { 1, 6 }, Resources.Load<LevelConfig>("LevelConfig").LevelGroup1.ConvertAll(d => d.ID));
+        Assert.Equal(Color.black, Resources.Load<Material>("Materials/testshadow").color);
+        Assert.NotNull(Resources.Load<Sprite>("Image/startPoint"));
+        Assert.Null(Resources.Load<GameObject>("Prefabs/Level/Level_7"));
+        ResourceRequest request = Resources.LoadAsync<GameObject>("Prefabs/Level/Level_1");
+        Assert.False(request.isDone);
+        TestWorld.Frames(1);
+        Assert.True(request.isDone && request.asset is GameObject);
+    }
+
+    [Fact]
+    public void GroupLevelsComeOnceBeforeAnyRepeatAndPicksSurviveARestart()
+    {
+        Scene();
+        string prefs = PlayerPrefs.FilePath;
+        int first = Order.GetLvSourceIDByCurLv(1);
+        Levels.OnLevelCompleted(1);
+        for (int i = 0; i < 4; i++)
+        {
+            Scene(prefs);
+            Assert.Equal(7 - first, Order.GetLvSourceIDByCurLv(6)); // group 1 holds levels 1 and 6
+        }
+        Order.SkipLv(6);
+        int third = Order.GetLvSourceIDByCurLv(11);
+        Order.SkipLv(11);
+        Assert.Equal(7 - third, Order.GetLvSourceIDByCurLv(16));
+        Assert.Equal(5, Order.GetLvSourceIDByCurLv(10));
+        Assert.Equal(4, Order.GetLvSourceIDByCurLv(4));
+    }
+
+    [Fact]
+    public void NoRandomGivesTheLevelItself()
+    {
+        Scene(noRandom: true);
+        Assert.Equal(3, Order.GetLvSourceIDByCurLv(3));
+        Assert.Equal(6, Order.GetLvSourceIDByCurLv(6));
+    }
+
+    [Fact]
+    public void LoadLevelRegistersTargetsPlacesTheBallAndPreloadsTheNext()
+    {
+        Scene(noRandom: true);
+        Levels.LoadLevel();
+        Assert.Equal(3, Levels.LevelTargets.Count);
+        Assert.Equal(new Vector3(0, 0.5f, -8), GameObject.Find("Player").transform.position);
+        TestWorld.Frames(2); // asked between frames: the request is done after one, the coroutine goes on in the next
+        Assert.Equal(3, Levels.LevelTargets.Count); // the preloaded level is an asset, never woken
+        Levels.CurLevel = 2;
+        Levels.LoadLevel();
+        Assert.DoesNotContain(TestWorld.Log, line => line.Contains("Preload Error"));
+        Assert.NotNull(Levels.LevelTargets[0].transform.parent.Find("BounceWall"));
+    }
+
+    [Fact]
+    public void CutTargetBecomesItsPiecesEachARegisteredTarget()
+    {
+        Scene(noRandom: true);
+        Levels.CurLevel = 6;
+        Levels.LoadLevel();
+        List<LevelTarget> pieces = Levels.LevelTargets.FindAll(t => t.GetComponent<CutIntoPieces>() != null);
+        Assert.Equal(5, Levels.LevelTargets.Count);
+        Assert.Equal(4, pieces.Count);
+        Assert.All(pieces, p => Assert.True(p.gameObject.activeInHierarchy && p.transform.localScale == Vector3.one));
+        Assert.Equal(new Vector3(0.5f, 0.5f, -1.5f), pieces[3].transform.position);
+        Assert.False(pieces[0].transform.parent.Find("CutTarget").gameObject.activeSelf);
+    }
+}
