@@ -308,7 +308,7 @@ namespace UnityEngine
 
         public static void RunFrames(float seconds)
         {
-            for (double end = time + seconds - 1e-6; time < end && !QuitRequested;)
+            for (double end = time + seconds - 1e-6; time < end;)
             {
                 RunFrame();
             }
