@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using GameLogic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 3, 4, 11, 13, 14, 17 and the rewarded ad, through the UI, DOTween and phone stand-ins.
+public class UiSdkTests
+{
+    static int Count(string text)
+    {
+        return TestWorld.Log.Count(l => l.Contains(text));
+    }
+
+    // Frames with the Scheduler ticked once each, as FirstSetup does.
+    static void Tick(float seconds)
+    {
+        for (int i = Mathf.RoundToInt(seconds * 60); i > 0; i--)
+        {
+            TestWorld.Frames(1);
+            Scheduler.Instance.Update();
+        }
+    }
+
+    // Main with a UIManager listing T; T inactive under Canvas with a child for each control field.
+    static T LoadUi<T>() where T : UIBase
+    {
+        T ui = null;
+        TestWorld.Load(() =>
+        {
+            UIManager manager = new GameObject("Main", typeof(UIManager)).GetComponent<UIManager>();
+            GameObject go = new GameObject(typeof(T).Name, typeof(T));
+            go.transform.SetParent(new GameObject("Canvas").transform);
+            go.SetActive(false);
+            ui = go.GetComponent<T>();
+            foreach (FieldInfo f in typeof(T).GetFields().Where(f => typeof(Behaviour).IsAssignableFrom(f.FieldType)))
+            {
+                GameObject control = new GameObject(f.Name, f.FieldType == typeof(Button) ? new[] { typeof(Image), f.FieldType } : new[] { f.FieldType });
+                control.transform.SetParent(go.transform);
+                f.SetValue(ui, control.GetComponent(f.FieldType));
+            }
+            manager.UIList = new List<UIBase> { ui };
+        });
+        return ui;
+    }
+
+    [Fact]
+    public void VibrationToggleIsSavedAndGatesTheVibrator()
+    {
+        MenuUI menu = LoadUi<MenuUI>();
+        UIManager.Instance.Open(MenuUI.NAME);
+        Assert.True(menu.Tog_Vibrate.isOn);
+        VibratorTool.Instance.StartVibrator();
+        Assert.Equal(1, Count("Log: [vibrator] StartShock(50, 137)"));
+        menu.Tog_Vibrate.isOn = false;
+        Assert.Equal(0, PlayerPrefs.GetInt("key_VibatorState", 1));
+        VibratorTool.Instance.StartVibrator();
+        Assert.Equal(1, Count("StartShock"));
+    }
+
+    [Fact]
+    public void NoAdsIsRefusedUnpaidAndABoughtProductHidesTheBanner()
+    {
+        MenuUI menu = LoadUi<MenuUI>();
+        PurchaserManager.instance.Initialize();
+        UIManager.Instance.Open(MenuUI.NAME);
+        Assert.True(menu.NoADBtn.gameObject.activeSelf);
+        menu.NoADBtn.onClick.Invoke();
+        TestWorld.Frames(2);
+        Assert.Equal(1, Count("[sdk] pay(6, 1, 去广告, 永久去除被动广告)"));
+        Assert.Equal(1, Count("购买失败回调unpaid"));
+        Assert.False(GameADManager.instance.NoAds());
+        // Only a test can make the phone's billing say paid; the phone then sends the success callback.
+        menu.NoADBtn.onClick.Invoke();
+        AndroidJavaObject.PaidAmount = 6;
+        GameObject.Find("InlandSdk").SendMessage("OnPurchaseSuccess", "1");
+        bool noAds = GameADManager.instance.NoAds();
+        AndroidJavaObject.PaidAmount = 0;
+        Assert.True(noAds);
+        Assert.Equal(1, Count("去广告购买成功"));
+        Assert.Equal(1, Count("[sdk] closeBannerAD()"));
+    }
+
+    [Fact]
+    public void BannerShows25SecondsHides5AndADCloseReschedules()
+    {
+        TestWorld.Load(() => new GameObject("Main"));
+        GameADManager.instance.ShowBanner();
+        Func<string> shown = () => Count("openBannerADBottom") + "/" + Count("closeBannerAD");
+        Tick(24.5f);
+        Assert.Equal("1/0", shown());
+        Tick(1);
+        Assert.Equal("1/1", shown());
+        Tick(5);
+        Assert.Equal("2/1", shown());
+        GameObject.Find("InlandSdk").SendMessage("ADClose", "BANNER,main");
+        Tick(59.5f);
+        Assert.Equal("2/1", shown());
+        Tick(1);
+        Assert.Equal("3/1", shown());
+    }
+
+    [Fact]
+    public void RewardedAdCallbackReachesTheCallerOnce()
+    {
+        TestWorld.Load(() => new GameObject("Main"));
+        List<string> got = new List<string>();
+        Assert.True(AdController.Instance.ShowIncentivizedAd(got.Add, AwardAdType.revive));
+        Assert.Empty(got);
+        TestWorld.Frames(3);
+        Assert.Equal(new[] { "revive" }, got);
+        Assert.Equal(2, Count("[sdk] hasAwardVideoAD(revive)"));
+    }
+
+    [Fact]
+    public void SdkBridgeForwardsCallsAndRoutesCallbacks()
+    {
+        TestWorld.Load(() => new GameObject("Main"));
+        InlandSdkTools sdk = InlandSdkTools.instance;
+        sdk.CustomEvent("win");
+        sdk.GotoMarket();
+        PurchaserManager.instance.UseRedemptionCode("ABC");
+        Assert.True(sdk.IsGotoMarket);
+        TestWorld.Frames(2);
+        Assert.False(sdk.IsGotoMarket);
+        Assert.Equal(1, Count("Log: [sdk] CustomEvent(win)"));
+        Assert.Equal(1, Count("CDKEY兑换失败:invalid code"));
+    }
+
+    [Fact]
+    public void CameraMovesNearAndCompletionTextFadesWithAGradient()
+    {
+        GameObject eff = null;
+        TestWorld.Load(() =>
+        {
+            FightCamera cam = new GameObject("Main Camera", typeof(Camera), typeof(FightCamera)).GetComponent<FightCamera>();
+            cam.FarPosition = new Vector3(0, 20, -20);
+            cam.NearPosition = new Vector3(0, 10, -12);
+            eff = new GameObject("CompletedEff", typeof(Text), typeof(GameUI_CompleteTxtAnim), typeof(Gradient));
+            eff.SetActive(false);
+        });
+        Transform camera = FightCamera.Instance.transform;
+        FightCamera.Instance.MoveToNearPos();
+        TestWorld.Seconds(0.15f);
+        Assert.InRange(camera.position.z, -17f, -15f);
+        TestWorld.Seconds(0.2f);
+        Assert.True(Vector3.Distance(camera.position, new Vector3(0, 10, -12)) < 1e-4f);
+        eff.SetActive(true);
+        Text text = eff.GetComponent<Text>();
+        TestWorld.Seconds(0.25f);
+        Assert.InRange(text.color.a, 0.4f, 0.6f);
+        TestWorld.Seconds(1);
+        Assert.Equal(1f, text.color.a);
+        TestWorld.Seconds(1);
+        Assert.Equal(0f, text.color.a);
+        Assert.Equal(6, text.vertices.Count);
+        Assert.All(text.vertices, v => Assert.Equal(v.position.y > 0 ? 255 : 0, v.color.r));
+    }
+
+    [Fact]
+    public void RateStarsFiveRateAndOpenTheMarketLaterCloses()
+    {
+        RateUI rate = LoadUi<RateUI>();
+        RateManager.Instance.ShowRateUI();
+        Button[] stars = { rate.Btn_star1, rate.Btn_star2, rate.Btn_star3, rate.Btn_star4, rate.Btn_star5 };
+        rate.Btn_star2.onClick.Invoke();
+        Assert.Equal(new[] { 1f, 1f, 0f, 0f, 0f }, stars.Select(s => s.image.color.a));
+        rate.Btn_Later.onClick.Invoke();
+        Assert.False(rate.gameObject.activeSelf);
+        RateManager.Instance.ShowRateUI();
+        Assert.All(stars, s => Assert.Equal(1f, s.image.color.a));
+        rate.Btn_Confirm.onClick.Invoke();
+        Assert.False(rate.gameObject.activeSelf);
+        Assert.Equal(1, Count("[sdk] gotoMarket()"));
+        Assert.Equal(1, PlayerPrefs.GetInt("RateManager__rateSucceed"));
+        Assert.False(RateManager.Instance.CanShow());
+    }
+
+    [Fact]
+    public void RatePromptRulesAndLocalRecord()
+    {
+        RateUI rate = LoadUi<RateUI>();
+        RateManager rm = RateManager.Instance;
+        Assert.Equal(-1, LocalRecord.Level_GetScore(5));
+        rm.PassStage(5);
+        LocalRecord.Level_Unlock(4);
+        LocalRecord.Level_Unlock(5);
+        rm.PassStage(4);
+        Assert.False(rate.gameObject.activeSelf);
+        rm.PassStage(5);
+        Assert.True(rate.gameObject.activeSelf);
+        UIManager.Instance.Close(RateUI.NAME);
+        LocalRecord.Level_SaveScore(5, 3);
+        LocalRecord.Level_SaveScore(5, 2);
+        LocalRecord.Level_Unlock(5);
+        Assert.Equal(3, LocalRecord.Level_GetScore(5));
+        rm.PassStage(5);
+        rm.CompletedP1P2();
+        rm.CompletedP1P2();
+        Assert.False(rate.gameObject.activeSelf);
+        rm.CompletedP1P2();
+        Assert.True(rate.gameObject.activeSelf);
+        // Fewer than five stars: thanked, not asked again this launch.
+        rate.Btn_star4.onClick.Invoke();
+        rate.Btn_Confirm.onClick.Invoke();
+        rm.CompletedP1P2();
+        Assert.False(rate.gameObject.activeSelf);
+        Assert.Equal(0, Count("gotoMarket"));
+    }
+}
