@@ -181,7 +181,7 @@ public class GameADManager : UnityEngine.MonoBehaviour {
         }
     }
     public void ShowBanner() {
-        if (!IncludeAD) {
+        if (!IncludeAD || NoAds()) {
             return;
         }
         InlandSdkTools.instance.ShowBannerAd("main", true);

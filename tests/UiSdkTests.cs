@@ -85,7 +85,7 @@ public class UiSdkTests
     }
 
     [Fact]
-    public void BannerShows25SecondsHides5AndADCloseReschedules()
+    public void BannerShows25SecondsHides5ADCloseReschedulesNoAdsEndsIt()
     {
         TestWorld.Load(() => new GameObject("Main"));
         GameADManager.instance.ShowBanner();
@@ -101,6 +101,17 @@ public class UiSdkTests
         Assert.Equal("2/1", shown());
         Tick(1);
         Assert.Equal("3/1", shown());
+        // Once no-ads is owned the cycle hides the banner and never shows it again.
+        AndroidJavaObject.PaidAmount = 6;
+        try
+        {
+            Tick(90);
+        }
+        finally
+        {
+            AndroidJavaObject.PaidAmount = 0;
+        }
+        Assert.Equal("3/2", shown());
     }
 
     [Fact]
