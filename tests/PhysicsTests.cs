@@ -111,7 +111,7 @@ public class PhysicsTests
         Drag(900, 500);
         Release(500);
         Assert.True(_ball.velocity == new Vector3(0, 0, 24), "drag clamped to 4: " + _ball.velocity);
-        TestWorld.Frames(1);
+        TestWorld.Frames(2);
         Assert.InRange(_ball.velocity.magnitude, 19.9f, 20f);
         TestWorld.Seconds(1.5f);
         Assert.True(stops > 0 && _ball.position.z > 13f && _ball.velocity.z > 15f);

@@ -184,7 +184,7 @@ namespace UnityEngine
 
         internal static void Later(Action action)
         {
-            later.Add(new KeyValuePair<int, Action>(frameCount + 1, action));
+            later.Add(new KeyValuePair<int, Action>(frameCount + (inFrame ? 1 : 0), action));
         }
 
         static List<MonoBehaviour> Behaviours(bool activeOnly)
