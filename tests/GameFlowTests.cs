@@ -1,15 +1,56 @@
+using System;
+using System.Linq;
 using GameLogic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 // The game from its start, through scene 0 as the host builds it and the host's typed commands.
 public class GameFlowTests
 {
-    static void Start()
+    static void Start(Action prefs = null)
     {
-        TestWorld.Load(Scenes.BuildGame);
+        TestWorld.Load(() =>
+        {
+            if (prefs != null)
+            {
+                prefs();
+            }
+            Scenes.BuildGame();
+        });
         TestWorld.Seconds(0.5f);
+    }
+
+    // Level 1 is Level_1 (its column of three targets), Level_6 having been picked already.
+    static void StartOnLevelOne()
+    {
+        Start(() => PlayerPrefs.SetString("key_PickedLvList_Dif_1", "6,"));
+        Program.Run("tap Canvas/MenuUI/StartBtn");
+    }
+
+    static void WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 600 && !done(); i++)
+        {
+            TestWorld.Frames(1);
+        }
+        Assert.True(done());
+    }
+
+    static int Count(string text)
+    {
+        return TestWorld.Log.Count(l => l.Contains(text));
+    }
+
+    // Flicks the ball off the board sideways until the balls run out.
+    static void LoseBalls(int balls)
+    {
+        for (int i = 0; i < balls; i++)
+        {
+            Program.Run("drag 540 700 200 700");
+            TestWorld.Seconds(1f);
+        }
     }
 
     static string Text(string path)
@@ -66,5 +107,131 @@ public class GameFlowTests
         Assert.NotSame(before, LevelManager.Instance);
         Assert.NotNull(GameObject.Find("Canvas/MenuUI/StartBtn"));
         Assert.NotEmpty(LevelManager.Instance.LevelTargets);
+    }
+
+    [Fact]
+    public void HittingEveryTargetCompletesTheLevelAndTheNextComesAfterThreeSeconds()
+    {
+        StartOnLevelOne();
+        LevelManager levels = LevelManager.Instance;
+        LevelTarget first = levels.LevelTargets[0];
+        Color before = first.Renderer.material.color;
+        Program.Run("drag 540 700 540 400");
+        Assert.True(first.HitReasonIsPlayer);
+        Assert.NotEqual(before, first.Renderer.material.color);
+        WaitFor(() => levels.LevelState == LevelManager.ELevelState.Succeed);
+        Assert.Equal(1f, GameObject.Find("Canvas/GameUI/Img_LvProgress").GetComponent<Image>().fillAmount);
+        Assert.True(GameObject.Find("Canvas/GameUI/NextLv").transform.localScale.x > 1f);
+        Assert.NotNull(GameObject.Find("Canvas/GameUI/CompletedEff/CompleteTxt"));
+        WaitFor(() => !first.gameObject.activeSelf);
+        Assert.NotNull(GameObject.Find("TargetEffect"));
+        TestWorld.Seconds(3f);
+        Assert.Equal(2, PlayerPrefs.GetInt("Level_"));
+        Assert.Equal("2", Text("Canvas/GameUI/Txt_CurLv"));
+        Assert.Equal(LevelManager.ELevelState.Playing, levels.LevelState);
+        Assert.Equal(3, levels.LevelTargets.Count);
+        Assert.Equal(0, Count("[sdk] showInterstitialVideoAd(success)"));
+    }
+
+    [Fact]
+    public void EverySecondWinShowsAnInterstitialButNotWithinSixtySeconds()
+    {
+        Start();
+        for (int win = 1; win <= 4; win++)
+        {
+            LevelManager.Instance.OnLevelCompleted(win);
+        }
+        Assert.Equal(1, Count("[sdk] showInterstitialVideoAd(success)"));
+        TestWorld.Seconds(61f);
+        LevelManager.Instance.OnLevelCompleted(5);
+        LevelManager.Instance.OnLevelCompleted(6);
+        Assert.Equal(2, Count("[sdk] showInterstitialVideoAd(success)"));
+    }
+
+    [Fact]
+    public void FifthLevelCompleteOpensTheRatePrompt()
+    {
+        Start(() => PlayerPrefs.SetInt("Level_", 5));
+        Program.Run("tap Canvas/MenuUI/StartBtn");
+        foreach (LevelTarget target in LevelManager.Instance.LevelTargets.ToArray())
+        {
+            target.BeenHitByPlayer();
+        }
+        TestWorld.Frames(3);
+        Assert.NotNull(GameObject.Find("Canvas/RateUI/Btn_star5"));
+    }
+
+    [Fact]
+    public void RunningOutOfBallsFailsAndReviveContinuesAndContinueRestarts()
+    {
+        StartOnLevelOne();
+        LoseBalls(5);
+        Assert.Equal(LevelManager.ELevelState.Fail, LevelManager.Instance.LevelState);
+        Assert.Equal(FightCamera.Instance.FarPosition, Camera.main.transform.position);
+        Assert.Equal(1, Count("[sdk] showInterstitialVideoAd(failed)"));
+        Program.Run("tap Canvas/GameOverUI/Btn_Revival");
+        Assert.Null(GameObject.Find("Canvas/GameOverUI"));
+        Assert.Equal(LevelManager.ELevelState.Playing, LevelManager.Instance.LevelState);
+        Assert.Equal("5", ControlPlayer.Instance.GetComponentInChildren<TextMesh>().text);
+
+        LoseBalls(5);
+        LevelTarget old = LevelManager.Instance.LevelTargets[0];
+        Program.Run("tap Canvas/GameOverUI/Btn_Continue");
+        Assert.Equal(LevelManager.ELevelState.Playing, LevelManager.Instance.LevelState);
+        Assert.True(old == null);
+        Assert.Equal(3, LevelManager.Instance.LevelTargets.Count);
+    }
+
+    [Fact]
+    public void LastBallsOfferSkipAndSkipThroughTheAdGoesOnALevel()
+    {
+        StartOnLevelOne();
+        Assert.Null(GameObject.Find("Canvas/GameUI/Btn_Skip"));
+        LoseBalls(3);
+        Program.Run("tap Canvas/GameUI/Btn_Skip");
+        Assert.Equal("1", Text("Canvas/SkipUI/Txt_CurLv"));
+        Assert.Equal("2", Text("Canvas/SkipUI/Txt_NextLv"));
+        Program.Run("tap Canvas/SkipUI/Btn_Continue");
+        Assert.Null(GameObject.Find("Canvas/SkipUI"));
+        Program.Run("tap Canvas/GameUI/Btn_Skip");
+        Program.Run("tap Canvas/SkipUI/Btn_SkipLv");
+        Assert.Null(GameObject.Find("Canvas/SkipUI"));
+        Assert.Equal(2, LevelManager.Instance.CurLevel);
+        Assert.Equal("2", Text("Canvas/GameUI/Txt_CurLv"));
+    }
+
+    [Fact]
+    public void DebugToolsOpenRateCutAndPickTheLevel()
+    {
+        Start();
+        Program.Run("menu Main OpenRate");
+        Assert.NotNull(GameObject.Find("Canvas/RateUI"));
+        Transform holder = new GameObject("Holder").transform;
+        GameObject cube = new GameObject("Cube", typeof(CutIntoPieces));
+        cube.transform.SetParent(holder);
+        cube.GetComponent<CutIntoPieces>().PieceCount = new Vector3(2, 1, 1);
+        Program.Run("menu Holder/Cube Cut");
+        Assert.Equal(3, holder.childCount);
+
+        TestWorld.Load(() =>
+        {
+            Scenes.BuildGame();
+            LevelManager.Instance.UseThisLvID = true;
+            LevelManager.Instance.LevelID = 3;
+        });
+        TestWorld.Frames(1);
+        Assert.Equal(2, LevelManager.Instance.LevelBombs.Count);
+    }
+
+    [Fact]
+    public void VibratorScreenShowsSlidersAndButtonShakesTenTimes()
+    {
+        TestWorld.Load(Scenes.BuildVibratorTest);
+        TestWorld.Frames(1);
+        Assert.Equal("137", Text("Canvas/Txt_Amplitude"));
+        Assert.Equal("50", Text("Canvas/Txt_Milliseconds"));
+        Program.Run("tap Canvas/StartBtn");
+        TestWorld.Seconds(1f);
+        Assert.Equal(10, Count("[vibrator] StartShock(50, 137)"));
     }
 }

@@ -33,6 +33,7 @@ public static class TestWorld
                 }
             }
         }
+        AndroidJavaObject.PaidAmount = 0;
         Log.Clear();
         SceneManager.AddScene(99, build);
         SceneManager.LoadScene(99);
