@@ -82,8 +82,28 @@ public class GameFlowTests
         Assert.Equal("1", Text("Canvas/GameUI/Txt_CurLv"));
         Assert.Equal("2", Text("Canvas/GameUI/NextLv/Txt_NextLv"));
         Assert.Equal("5", ControlPlayer.Instance.GetComponentInChildren<TextMesh>().text);
+        Input.SetTouch(TouchPhase.Began, new Vector2(540, 700));
+        TestWorld.Frames(1);
+        Assert.NotNull(GameObject.Find("startPoint"));
         Program.Drag(new Vector2(540, 700), new Vector2(540, 400));
-        Assert.True(ControlPlayer.Instance.GetComponent<Rigidbody>().velocity.z > 1f);
+        Rigidbody ball = ControlPlayer.Instance.GetComponent<Rigidbody>();
+        Assert.True(ball.velocity.z > 1f);
+        Assert.Null(GameObject.Find("startPoint"));
+        Assert.Equal(0.1f, ball.drag);
+        TestWorld.Frames(2);
+        Assert.NotEqual(Quaternion.identity, GameObject.Find("Player/Model").transform.rotation);
+        TestWorld.Seconds(4f);
+        Assert.Equal(1f, ball.drag);
+    }
+
+    [Fact]
+    public void FixedTargetMovedByAnythingCountsAsHit()
+    {
+        StartOnLevelOne();
+        LevelTarget last = LevelManager.Instance.LevelTargets[2];
+        last.transform.position += Vector3.right;
+        TestWorld.Frames(2);
+        Assert.True(last.HitReasonIsPlayer);
     }
 
     [Fact]
