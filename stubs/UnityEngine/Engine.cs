@@ -267,6 +267,8 @@ namespace UnityEngine
         public static void RunFrame()
         {
             inFrame = true;
+            // What the host destroyed between frames goes first, as if done in the last frame.
+            DestroyQueued();
             RunStarts();
             float dt = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
             double end = time + dt;
@@ -289,12 +291,7 @@ namespace UnityEngine
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
             GUI.clicked = null;
-            while (destroyQueue.Count > 0)
-            {
-                Object o = destroyQueue[0];
-                destroyQueue.RemoveAt(0);
-                DestroyNow(o);
-            }
+            DestroyQueued();
             Input.EndFrame();
             frameCount++;
             inFrame = false;
@@ -320,6 +317,16 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Behaviours(false))
             {
                 Call(mb, "OnApplicationQuit");
+            }
+        }
+
+        static void DestroyQueued()
+        {
+            while (destroyQueue.Count > 0)
+            {
+                Object o = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
+                DestroyNow(o);
             }
         }
 

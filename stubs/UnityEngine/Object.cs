@@ -26,10 +26,10 @@ namespace UnityEngine
 
         public static bool operator ==(Object a, Object b)
         {
-            bool an = IsNull(a), bn = IsNull(b);
-            if (an || bn)
+            // Null equals a destroyed object; two distinct objects never equal each other.
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
             {
-                return an && bn;
+                return IsNull(a) && IsNull(b);
             }
             return ReferenceEquals(a, b);
         }
