@@ -171,7 +171,7 @@ public static class Program
         }
         if (t.GetComponent<Button>() != null)
         {
-            what += " [button]";
+            what += image != null && image.color.a == 0f ? " [button, dim]" : " [button]";
         }
         else if (image != null)
         {
