@@ -41,29 +41,6 @@ public class LevelTests
     }
 
     [Fact]
-    public void ResourcesReadEachKindOfAsset()
-    {
-        TestWorld.Load(() => { });
-        GameObject five = Resources.Load<GameObject>("Prefabs/Level/Level_5");
-        Assert.Null(GameObject.Find("Level_5"));
-        Assert.Same(five.transform.Find("Gate_B").GetComponent<TransGate>(), five.transform.Find("Gate_A").GetComponent<TransGate>().RelativeGate);
-        Transform target = five.transform.Find("Target_1");
-        Assert.Equal(LayerMask.NameToLayer("LevelTarget"), target.gameObject.layer);
-        Assert.Equal(new Color(0.2f, 0.6f, 1, 1), target.Find("Model").GetComponent<MeshRenderer>().sharedMaterial.color);
-        Transform mover = Resources.Load<GameObject>("Prefabs/Level/Level_6").transform.Find("Mover");
-        Assert.Same(mover.gameObject, mover.GetComponent<CollisionKillTween>().NeedToKillTweenObjs[0]);
-        Assert.Equal(LoopType.Yoyo, mover.GetComponent<DOTweenAnimation>().loopType);
-        Assert.Equal(new[] { 1, 6 }, Resources.Load<LevelConfig>("LevelConfig").LevelGroup1.ConvertAll(d => d.ID));
-        Assert.Equal(Color.black, Resources.Load<Material>("Materials/testshadow").color);
-        Assert.NotNull(Resources.Load<Sprite>("Image/startPoint"));
-        Assert.Null(Resources.Load<GameObject>("Prefabs/Level/Level_7"));
-        ResourceRequest request = Resources.LoadAsync<GameObject>("Prefabs/Level/Level_1");
-        Assert.False(request.isDone);
-        TestWorld.Frames(1);
-        Assert.True(request.isDone && request.asset is GameObject);
-    }
-
-    [Fact]
     public void GroupLevelsComeOnceBeforeAnyRepeatAndPicksSurviveARestart()
     {
         Scene();

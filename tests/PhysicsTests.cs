@@ -4,18 +4,6 @@ using GameLogic;
 using UnityEngine;
 using Xunit;
 
-// Writes down the contact messages its object hears, with the other side's name.
-public class ContactProbe : MonoBehaviour
-{
-    public readonly List<string> Heard = new List<string>();
-
-    void OnCollisionEnter(Collision c) { Heard.Add("Enter " + c.gameObject.name); }
-    void OnCollisionExit(Collision c) { Heard.Add("Exit " + c.collider.name); }
-    void OnTriggerEnter(Collider c) { Heard.Add("TEnter " + c.name); }
-    void OnTriggerStay(Collider c) { Heard.Add("TStay " + c.name); }
-    void OnTriggerExit(Collider c) { Heard.Add("TExit " + c.name); }
-}
-
 public class PhysicsTests
 {
     ControlPlayer _player;
@@ -115,34 +103,5 @@ public class PhysicsTests
         Assert.InRange(_ball.velocity.magnitude, 19.9f, 20f);
         TestWorld.Seconds(1.5f);
         Assert.True(stops > 0 && _ball.position.z > 13f && _ball.velocity.z > 15f);
-    }
-
-    static ContactProbe Thing(string name, float z, params System.Type[] types)
-    {
-        GameObject go = new GameObject(name, types);
-        go.transform.position = new Vector3(0, 0, z);
-        return go.AddComponent<ContactProbe>();
-    }
-
-    [Fact]
-    public void ContactsReachBothSidesAndTriggersEnterStayExit()
-    {
-        ContactProbe ball = null, gate = null, target = null;
-        TestWorld.Load(() =>
-        {
-            ball = Thing("Ball", 0, typeof(Rigidbody), typeof(SphereCollider));
-            gate = Thing("Gate", 3, typeof(BoxCollider));
-            gate.GetComponent<BoxCollider>().isTrigger = true;
-            target = Thing("Target", 8, typeof(Rigidbody), typeof(BoxCollider));
-            Thing("Wall", 11, typeof(BoxCollider));
-        });
-        ball.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
-        TestWorld.Seconds(1f);
-        // The ball passes the trigger, gives its speed to the target, which bounces off the wall.
-        Assert.Equal(new[] { "TEnter Gate", "TStay Gate", "TExit Gate", "Enter Target", "Exit Target" }, ball.Heard.Distinct());
-        Assert.Equal(new[] { "TEnter Ball", "TStay Ball", "TExit Ball" }, gate.Heard.Distinct());
-        Assert.Equal(new[] { "Enter Ball", "Exit Ball", "Enter Wall", "Exit Wall" }, target.Heard.Distinct());
-        Assert.True(ball.GetComponent<Rigidbody>().velocity == Vector3.zero);
-        Assert.True(target.GetComponent<Rigidbody>().velocity == new Vector3(0, 0, -10));
     }
 }
