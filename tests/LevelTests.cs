@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using DG.Tweening;
 using GameLogic;
-using GameLogic.Config;
 using GameLogic.Prop;
 using UnityEngine;
 using Xunit;
