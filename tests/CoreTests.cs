@@ -94,10 +94,10 @@ public class CoreTests
         TestWorld.Frames(1);
         Assert.True(b == null);
 
-        Material origin = new Material((Shader)null) { color = Color.red };
+        Material origin = new Material((Shader)null) { color = new Color(1, 0, 0) };
         MaterialPool mats = new MaterialPool(origin, 1);
         Material m1 = mats.Spawn(), m2 = mats.Spawn();
-        Assert.Equal(Color.red, m2.color);
+        Assert.Equal(new Color(1, 0, 0), m2.color);
         Assert.NotSame(origin, m1);
         Assert.True(mats.Recycle(m1));
         Assert.False(mats.Recycle(m2));

@@ -18,7 +18,7 @@ public class UiSdkTests
     // Frames with the Scheduler ticked once each, as FirstSetup does.
     static void Tick(float seconds)
     {
-        for (int i = Mathf.RoundToInt(seconds * 60); i > 0; i--)
+        for (int i = (int)(seconds * 60 + 0.5f); i > 0; i--)
         {
             TestWorld.Frames(1);
             Scheduler.Instance.Update();

@@ -104,11 +104,6 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.methodName == methodName);
         }
 
-        public void StopAllCoroutines()
-        {
-            coroutines.Clear();
-        }
-
         public void Invoke(string methodName, float time)
         {
             invokes.Add(new KeyValuePair<string, double>(methodName, Engine.time + time));

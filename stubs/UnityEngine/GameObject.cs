@@ -116,16 +116,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            List<T> list = new List<T>(GetComponents<T>());
-            foreach (Transform child in transform.children)
-            {
-                list.AddRange(child.gameObject.GetComponentsInChildren<T>());
-            }
-            return list.ToArray();
-        }
-
         public void SetActive(bool value)
         {
             if (value == _activeSelf)

@@ -296,9 +296,5 @@ namespace UnityEngine
             return _names.IndexOf(layerName);
         }
 
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < _names.Count ? _names[layer] : string.Empty;
-        }
     }
 }

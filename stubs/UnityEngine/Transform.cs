@@ -3,12 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
     public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
@@ -106,19 +100,12 @@ namespace UnityEngine
             get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
         }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         public void Rotate(Vector3 axis, float angle)
         {
             if (axis.sqrMagnitude > 0f)
             {
                 localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
             }
-        }
-
-        public Vector3 TransformPoint(Vector3 p)
-        {
-            return localToWorldMatrix.MultiplyPoint3x4(p);
         }
 
         public Transform Find(string path)
