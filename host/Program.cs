@@ -39,7 +39,14 @@ public static class Program
             if (line.Trim().Length > 0)
             {
                 Console.WriteLine("> " + line.Trim());
-                Run(line.Trim());
+                try
+                {
+                    Run(line.Trim());
+                }
+                catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+                {
+                    Console.WriteLine("can't read that command: " + e.Message);
+                }
             }
         }
         Engine.Quit();
