@@ -80,7 +80,7 @@ public class GameUI: UIBase {
 
   void OnLevelStateChange(LevelManager.ELevelState state) {
     if (state == LevelManager.ELevelState.Playing) {
-      _maxLvTargetCount = _lvManager.CurTargetCount;
+      _maxLvTargetCount = _lvManager.CurMaxTargetCount;
       Img_LvProgress.fillAmount = 0;
       Txt_CurLv.text = _lvManager.CurLevel.ToString();
       Txt_NextLv.text = (_lvManager.CurLevel + 1).ToString();

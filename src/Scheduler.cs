@@ -46,6 +46,12 @@ public class Scheduler : Singleton<Scheduler>
             {
                 continue;
             }
+            // A callback of a destroyed object (a scene that is gone) is dropped, not called.
+            if (e.Callback.Target is Object owner && !owner)
+            {
+                _entries.Remove(e);
+                continue;
+            }
             e.Left -= e.ByFrame ? 1 : Time.deltaTime;
             // A small margin keeps float steps from costing a frame, e.g. 24 steps of 1/60 for 0.4 s.
             if (e.Left > 0.0001f)

@@ -127,6 +127,8 @@ public class GameFlowTests
         Assert.NotSame(before, LevelManager.Instance);
         Assert.NotNull(GameObject.Find("Canvas/MenuUI/StartBtn"));
         Assert.NotEmpty(LevelManager.Instance.LevelTargets);
+        TestWorld.Seconds(30f);
+        Assert.Equal(1, Count("[sdk] closeBannerAD()"));
     }
 
     [Fact]
@@ -184,8 +186,11 @@ public class GameFlowTests
     [Fact]
     public void RunningOutOfBallsFailsAndReviveContinuesAndContinueRestarts()
     {
-        StartOnLevelOne();
-        LoseBalls(5);
+        Start(() => PlayerPrefs.SetInt("Level_", 2));
+        Program.Run("tap Canvas/MenuUI/StartBtn");
+        Program.Run("drag 540 700 540 400");
+        TestWorld.Seconds(3f);
+        LoseBalls(4);
         Assert.Equal(LevelManager.ELevelState.Fail, LevelManager.Instance.LevelState);
         Assert.Equal(FightCamera.Instance.FarPosition, Camera.main.transform.position);
         Assert.Equal(1, Count("[sdk] showInterstitialVideoAd(failed)"));
@@ -193,8 +198,11 @@ public class GameFlowTests
         Assert.Null(GameObject.Find("Canvas/GameOverUI"));
         Assert.Equal(LevelManager.ELevelState.Playing, LevelManager.Instance.LevelState);
         Assert.Equal("5", ControlPlayer.Instance.GetComponentInChildren<TextMesh>().text);
+        Program.Run("drag 540 700 640 400");
+        TestWorld.Seconds(3f);
+        Assert.Equal(0.67f, GameObject.Find("Canvas/GameUI/Img_LvProgress").GetComponent<Image>().fillAmount, 2);
 
-        LoseBalls(5);
+        LoseBalls(4);
         LevelTarget old = LevelManager.Instance.LevelTargets[0];
         Program.Run("tap Canvas/GameOverUI/Btn_Continue");
         Assert.Equal(LevelManager.ELevelState.Playing, LevelManager.Instance.LevelState);

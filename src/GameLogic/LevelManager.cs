@@ -133,6 +133,7 @@ namespace GameLogic
 
             //Instantiates
             _levelRoot = MonoSingleton<LevelPreLoadHandler>.Instance.GetLvBySourceID(levelSourceIDByCureLevel);
+            CurMaxTargetCount = LevelTargets.Count;
 
             //Set original pos
             _player.SetOriginalPos(_levelRoot.transform.Find("OriginalPosition").position);
