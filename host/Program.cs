@@ -67,6 +67,9 @@ public static class Program
             case "tap":
                 Tap(rest);
                 break;
+            case "slide":
+                Slide(rest);
+                break;
             case "drag":
                 string[] p = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 Drag(new Vector2(Number(p[0]), Number(p[1])), new Vector2(Number(p[2]), Number(p[3])));
@@ -94,7 +97,7 @@ public static class Program
                 Console.Write(Show());
                 return;
             default:
-                Console.WriteLine("unknown command; commands: tap PATH, drag X1 Y1 X2 Y2, wait SECONDS, key Escape, gui TEXT, menu PATH ITEM, closead TYPE, show");
+                Console.WriteLine("unknown command; commands: tap PATH, slide PATH VALUE, drag X1 Y1 X2 Y2, wait SECONDS, key Escape, gui TEXT, menu PATH ITEM, closead TYPE, show");
                 return;
         }
         Engine.RunFrames(CommandSeconds);
@@ -116,6 +119,23 @@ public static class Program
         else
         {
             Console.WriteLine("nothing to tap on screen at " + path);
+        }
+    }
+
+    // A finger moves the slider to this value: its onValueChanged fires.
+    static void Slide(string rest)
+    {
+        int split = rest.LastIndexOf(' ');
+        string path = split < 0 ? rest : rest.Substring(0, split);
+        GameObject go = GameObject.Find(path);
+        Slider slider = go == null ? null : go.GetComponent<Slider>();
+        if (slider != null)
+        {
+            slider.value = Number(rest.Substring(split + 1));
+        }
+        else
+        {
+            Console.WriteLine("no slider on screen at " + path);
         }
     }
 
@@ -212,6 +232,9 @@ public static class Program
         Rigidbody ball = player.GetComponent<Rigidbody>();
         sb.AppendLine("  level " + levels.CurLevel + " (" + levels.LevelState + "), lives " + player.Life + ", ball at " + ball.position
             + " speed " + ball.velocity.magnitude.ToString("0.0", CultureInfo.InvariantCulture));
+        GameObject life = player.transform.Find("Life").gameObject;
+        sb.AppendLine("  life text " + (life.activeSelf ? "\"" + life.GetComponent<TextMesh>().text + "\"" : "hidden")
+            + ", camera at " + Camera.main.transform.position);
         sb.AppendLine("  targets " + levels.LevelTargets.Count + ":");
         foreach (LevelTarget target in levels.LevelTargets)
         {

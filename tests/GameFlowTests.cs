@@ -252,14 +252,16 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void VibratorScreenShowsSlidersAndButtonShakesTenTimes()
+    public void VibratorScreenSlidersSetTheShakeAndButtonShakesTenTimes()
     {
         TestWorld.Load(Scenes.BuildVibratorTest);
         TestWorld.Frames(1);
         Assert.Equal("137", Text("Canvas/Txt_Amplitude"));
         Assert.Equal("50", Text("Canvas/Txt_Milliseconds"));
+        Program.Run("slide Canvas/Slider_Amplitude 200");
+        Assert.Equal("200", Text("Canvas/Txt_Amplitude"));
         Program.Run("tap Canvas/StartBtn");
         TestWorld.Seconds(1f);
-        Assert.Equal(10, Count("[vibrator] StartShock(50, 137)"));
+        Assert.Equal(10, Count("[vibrator] StartShock(50, 200)"));
     }
 }
