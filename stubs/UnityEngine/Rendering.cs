@@ -87,11 +87,6 @@ namespace UnityEngine
             float x = 2f * pos.x / Screen.width - 1f;
             float y = 2f * pos.y / Screen.height - 1f;
             Quaternion rot = transform.rotation;
-            if (orthographic)
-            {
-                Vector3 local = new Vector3(x * orthographicSize * aspect, y * orthographicSize, nearClipPlane);
-                return new Ray(transform.position + rot * local, rot * Vector3.forward);
-            }
             float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             Vector3 dir = new Vector3(x * tan * aspect, y * tan, 1f);
             return new Ray(transform.position + rot * (dir * nearClipPlane), rot * dir);
@@ -140,11 +135,6 @@ namespace UnityEngine
         public static void SetGlobalMatrix(string name, Matrix4x4 value)
         {
             _globals[name] = value;
-        }
-
-        public static float GetGlobalFloat(string name)
-        {
-            return _globals.TryGetValue(name, out object v) ? (float)v : 0f;
         }
 
         public static Texture GetGlobalTexture(string name)
