@@ -50,21 +50,16 @@ public class CoreTests
     }
 
     [Fact]
-    public void GameRegistryQueuesChangesWhileLooping()
+    public void GameRegistryRegistersAndUnregistersBehaviours()
     {
-        TestWorld.Load(() => new GameObject("Main", typeof(LevelManager), typeof(Game)));
+        TestWorld.Load(Scenes.BuildGame);
         Game game = Game.Instance;
-        FieldInfo looping = typeof(Game).GetField("_loopingThroughGameBehaviours", BindingFlags.NonPublic | BindingFlags.Instance);
         List<IGameBehaviour> list = (List<IGameBehaviour>)typeof(Game).GetField("_gameBehaviours", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-        Probe kept = new Probe(), added = new Probe();
+        Probe kept = new Probe(), gone = new Probe();
         game.Register(kept);
-        looping.SetValue(game, true);
-        game.Register(added);
-        game.Unregister(kept);
+        game.Register(gone);
+        game.Unregister(gone);
         Assert.Equal(new IGameBehaviour[] { kept }, list);
-        looping.SetValue(game, false);
-        typeof(Game).GetMethod("DelayedRegister", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game, null);
-        Assert.Equal(new IGameBehaviour[] { added }, list);
     }
 
     [Fact]

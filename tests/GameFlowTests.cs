@@ -1,8 +1,6 @@
 using System;
-using System.Linq;
 using GameLogic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -29,20 +27,6 @@ public class GameFlowTests
         Program.Run("tap Canvas/MenuUI/StartBtn");
     }
 
-    static void WaitFor(Func<bool> done)
-    {
-        for (int i = 0; i < 600 && !done(); i++)
-        {
-            TestWorld.Frames(1);
-        }
-        Assert.True(done());
-    }
-
-    static int Count(string text)
-    {
-        return TestWorld.Log.Count(l => l.Contains(text));
-    }
-
     // Flicks the ball off the board sideways until the balls run out.
     static void LoseBalls(int balls)
     {
@@ -61,12 +45,16 @@ public class GameFlowTests
     [Fact]
     public void StartOpensMenuWithFirstLevelAndBannerAndEscapeExits()
     {
-        Start();
+        Start(() => PlayerPrefs.SetString("key_PickedLvList_Dif_1", "6,"));
         Assert.Equal(60, Application.targetFrameRate);
         Assert.NotNull(GameObject.Find("Canvas/MenuUI/StartBtn"));
-        Assert.NotEmpty(LevelManager.Instance.LevelTargets);
+        Assert.Equal(3, LevelManager.Instance.LevelTargets.Count); // Level_1; the preloaded next level is an asset, never woken
         Assert.Equal(new Vector3(0, 0.5f, -8), ControlPlayer.Instance.transform.position);
         Assert.Contains("Log: [sdk] openBannerADBottom()", TestWorld.Log);
+        LevelManager.Instance.CurLevel = 2;
+        LevelManager.Instance.LoadLevel();
+        Assert.DoesNotContain(TestWorld.Log, line => line.Contains("Preload Error"));
+        Assert.NotNull(GameObject.Find("Level_2/BounceWall"));
         Program.Run("key Escape");
         Assert.Contains("Log: [sdk] exit()", TestWorld.Log);
         Assert.True(Engine.QuitRequested);
@@ -94,6 +82,23 @@ public class GameFlowTests
         Assert.NotEqual(Quaternion.identity, GameObject.Find("Player/Model").transform.rotation);
         TestWorld.Seconds(4f);
         Assert.Equal(1f, ball.drag);
+    }
+
+    [Fact]
+    public void VibrationToggleIsSavedAndGatesTheVibrator()
+    {
+        Start(() => PlayerPrefs.SetString("key_PickedLvList_Dif_1", "6,"));
+        Program.Run("tap Canvas/MenuUI/Tog_Vibrate");
+        Assert.Equal(0, PlayerPrefs.GetInt("key_VibatorState", 1));
+        Program.Run("tap Canvas/MenuUI/StartBtn");
+        Assert.False(GameObject.Find("Canvas/GameUI/Tog_Vibrate").GetComponent<Toggle>().isOn);
+        Program.Run("drag 540 700 540 400"); // the ball hits Level_1's targets
+        Assert.Equal(0, TestWorld.Count("StartShock"));
+        Program.Run("wait 3");
+        Program.Run("tap Canvas/GameUI/Tog_Vibrate");
+        Assert.Equal(1, PlayerPrefs.GetInt("key_VibatorState", 1));
+        Program.Run("drag 540 700 540 400"); // and Level_2's first target
+        Assert.Equal(1, TestWorld.Count("[vibrator] StartShock(50, 137)"));
     }
 
     [Fact]
@@ -128,7 +133,7 @@ public class GameFlowTests
         Assert.NotNull(GameObject.Find("Canvas/MenuUI/StartBtn"));
         Assert.NotEmpty(LevelManager.Instance.LevelTargets);
         TestWorld.Seconds(30f);
-        Assert.Equal(1, Count("[sdk] closeBannerAD()"));
+        Assert.Equal(1, TestWorld.Count("[sdk] closeBannerAD()"));
     }
 
     [Fact]
@@ -141,18 +146,18 @@ public class GameFlowTests
         Program.Run("drag 540 700 540 400");
         Assert.True(first.HitReasonIsPlayer);
         Assert.NotEqual(before, first.Renderer.material.color);
-        WaitFor(() => levels.LevelState == LevelManager.ELevelState.Succeed);
+        TestWorld.WaitFor(() => levels.LevelState == LevelManager.ELevelState.Succeed);
         Assert.Equal(1f, GameObject.Find("Canvas/GameUI/Img_LvProgress").GetComponent<Image>().fillAmount);
         Assert.True(GameObject.Find("Canvas/GameUI/NextLv").transform.localScale.x > 1f);
         Assert.NotNull(GameObject.Find("Canvas/GameUI/CompletedEff/CompleteTxt"));
-        WaitFor(() => !first.gameObject.activeSelf);
+        TestWorld.WaitFor(() => !first.gameObject.activeSelf);
         Assert.NotNull(GameObject.Find("TargetEffect"));
         TestWorld.Seconds(3f);
         Assert.Equal(2, PlayerPrefs.GetInt("Level_"));
         Assert.Equal("2", Text("Canvas/GameUI/Txt_CurLv"));
         Assert.Equal(LevelManager.ELevelState.Playing, levels.LevelState);
         Assert.Equal(3, levels.LevelTargets.Count);
-        Assert.Equal(0, Count("[sdk] showInterstitialVideoAd(success)"));
+        Assert.Equal(0, TestWorld.Count("[sdk] showInterstitialVideoAd(success)"));
     }
 
     [Fact]
@@ -163,11 +168,11 @@ public class GameFlowTests
         {
             LevelManager.Instance.OnLevelCompleted(win);
         }
-        Assert.Equal(1, Count("[sdk] showInterstitialVideoAd(success)"));
+        Assert.Equal(1, TestWorld.Count("[sdk] showInterstitialVideoAd(success)"));
         TestWorld.Seconds(61f);
         LevelManager.Instance.OnLevelCompleted(5);
         LevelManager.Instance.OnLevelCompleted(6);
-        Assert.Equal(2, Count("[sdk] showInterstitialVideoAd(success)"));
+        Assert.Equal(2, TestWorld.Count("[sdk] showInterstitialVideoAd(success)"));
     }
 
     [Fact]
@@ -193,7 +198,7 @@ public class GameFlowTests
         LoseBalls(4);
         Assert.Equal(LevelManager.ELevelState.Fail, LevelManager.Instance.LevelState);
         Assert.Equal(FightCamera.Instance.FarPosition, Camera.main.transform.position);
-        Assert.Equal(1, Count("[sdk] showInterstitialVideoAd(failed)"));
+        Assert.Equal(1, TestWorld.Count("[sdk] showInterstitialVideoAd(failed)"));
         Program.Run("tap Canvas/GameOverUI/Btn_Revival");
         Assert.Null(GameObject.Find("Canvas/GameOverUI"));
         Assert.Equal(LevelManager.ELevelState.Playing, LevelManager.Instance.LevelState);
@@ -262,6 +267,6 @@ public class GameFlowTests
         Assert.Equal("200", Text("Canvas/Txt_Amplitude"));
         Program.Run("tap Canvas/StartBtn");
         TestWorld.Seconds(1f);
-        Assert.Equal(10, Count("[vibrator] StartShock(50, 200)"));
+        Assert.Equal(10, TestWorld.Count("[vibrator] StartShock(50, 200)"));
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GameLogic;
-using GameLogic.Prop;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +10,7 @@ public class LevelTests
 
     static LvRandomHandler Order { get { return MonoSingleton<LvRandomHandler>.Instance; } }
 
-    // The game scene's level part: Main with the level scripts, and the Player.
+    // Scene 0 as the host builds it, not yet started.
     static void Scene(string prefs = null, bool noRandom = false)
     {
         TestWorld.Load(() =>
@@ -20,21 +19,8 @@ public class LevelTests
             {
                 PlayerPrefs.FilePath = prefs;
             }
-            GameObject holder = new GameObject("Effects");
-            holder.SetActive(false);
-            GameObject main = new GameObject("Main", typeof(LevelManager), typeof(LvRandomHandler), typeof(LevelPreLoadHandler),
-                typeof(GradientByMat), typeof(EffectPoolManager), typeof(Game));
-            main.GetComponent<LvRandomHandler>().NoRandom = noRandom;
-            main.GetComponent<GradientByMat>().OriginMat = new Material((Shader)null);
-            EffectPoolManager pools = main.GetComponent<EffectPoolManager>();
-            pools.TargetEffect = new GameObject("TargetEffect");
-            pools.BombEffect = new GameObject("BombEffect");
-            pools.TargetEffect.transform.SetParent(holder.transform);
-            pools.BombEffect.transform.SetParent(holder.transform);
-            GameObject player = new GameObject("Player", typeof(Rigidbody), typeof(SphereCollider), typeof(ControllBall), typeof(ControlPlayer));
-            player.tag = "Player";
-            player.GetComponent<ControllBall>().forceMaterial = new Material((Shader)null);
-            new GameObject("Life", typeof(TextMesh)).transform.SetParent(player.transform);
+            Scenes.BuildGame();
+            GameObject.Find("Main").GetComponent<LvRandomHandler>().NoRandom = noRandom;
         });
     }
 
@@ -64,21 +50,6 @@ public class LevelTests
         Scene(noRandom: true);
         Assert.Equal(3, Order.GetLvSourceIDByCurLv(3));
         Assert.Equal(6, Order.GetLvSourceIDByCurLv(6));
-    }
-
-    [Fact]
-    public void LoadLevelRegistersTargetsPlacesTheBallAndPreloadsTheNext()
-    {
-        Scene(noRandom: true);
-        Levels.LoadLevel();
-        Assert.Equal(3, Levels.LevelTargets.Count);
-        Assert.Equal(new Vector3(0, 0.5f, -8), GameObject.Find("Player").transform.position);
-        TestWorld.Frames(2); // asked between frames: the request is done after one, the coroutine goes on in the next
-        Assert.Equal(3, Levels.LevelTargets.Count); // the preloaded level is an asset, never woken
-        Levels.CurLevel = 2;
-        Levels.LoadLevel();
-        Assert.DoesNotContain(TestWorld.Log, line => line.Contains("Preload Error"));
-        Assert.NotNull(Levels.LevelTargets[0].transform.parent.Find("BounceWall"));
     }
 
     [Fact]

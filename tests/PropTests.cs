@@ -22,15 +22,6 @@ public class PropTests
         return GameObject.Find("Level_" + level + "/" + name).transform;
     }
 
-    static void Until(System.Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            TestWorld.Frames(1);
-        }
-        Assert.True(done());
-    }
-
     [Fact]
     public void BombHitsTargetsInReachThenChainsTheOtherBomb()
     {
@@ -39,7 +30,7 @@ public class PropTests
             far = Find(3, "Target_3").GetComponent<LevelTarget>();
         GameObject first = Find(3, "Bomb_1").gameObject, second = Find(3, "Bomb_2").gameObject;
         ball.velocity = new Vector3(-1.5f, 0, 5); // into Bomb_1, clear of Target_1
-        Until(() => !first.activeSelf);
+        TestWorld.WaitFor(() => !first.activeSelf);
         Assert.True(left.HitReasonIsPlayer && left.Rigidbody.velocity.x < 0); // in reach: hit and pushed away
         Assert.False(near.HitReasonIsPlayer || far.HitReasonIsPlayer);
         Assert.True(second.activeSelf);
@@ -78,7 +69,7 @@ public class PropTests
         Rigidbody ball = Play(4);
         Animation effect = Find(4, "Accelerator/Effect").GetComponent<Animation>();
         ball.velocity = new Vector3(0, 0, 4);
-        Until(() => ball.position.z > -3.4f); // through the trigger, z from -6.5 to -3.5
+        TestWorld.WaitFor(() => ball.position.z > -3.4f); // through the trigger, z from -6.5 to -3.5
         Assert.True(effect.IsPlaying("effect_jiasu"));
         float speed = ball.velocity.z;
         Assert.InRange(speed, 10f, 16f);
@@ -91,7 +82,7 @@ public class PropTests
     {
         Rigidbody ball = Play(5);
         ball.velocity = new Vector3(-5, 0, 5);
-        Until(() => ball.position.x > 0);
+        TestWorld.WaitFor(() => ball.position.x > 0);
         Assert.Equal(4f, ball.position.x);
         Assert.InRange(ball.position.z, 2f, 2.3f);
         Assert.True((ball.velocity - new Vector3(0, 0, Mathf.Sqrt(50))).magnitude < 1e-4f, ball.velocity.ToString());
@@ -108,7 +99,7 @@ public class PropTests
         MeshRenderer model = wall.Find("Model").GetComponent<MeshRenderer>();
         Material normal = model.sharedMaterial, flash = wall.GetComponent<CollisionColor>().Collision;
         ball.velocity = new Vector3(-3, 0, 15); // past the targets' line
-        Until(() => model.sharedMaterial == flash);
+        TestWorld.WaitFor(() => model.sharedMaterial == flash);
         Assert.True(ball.velocity.z < 0);
         TestWorld.Frames(4);
         Assert.Same(flash, model.sharedMaterial);
@@ -123,7 +114,7 @@ public class PropTests
         Transform mover = Find(6, "Mover");
         ball.position = new Vector3(6, 0.5f, 4); // on the mover's track
         ball.velocity = new Vector3(-10, 0, 0);
-        Until(() => ball.velocity.x > 0);
+        TestWorld.WaitFor(() => ball.velocity.x > 0);
         Vector3 stopped = mover.position;
         Assert.NotEqual(-4f, stopped.x);
         TestWorld.Seconds(0.5f);

@@ -11,40 +11,26 @@ public class SchedulerTests
     }
 
     // The scheduler ticks once a frame from FirstSetup's Update; here the test ticks it.
-    static void Tick(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            TestWorld.Frames(1);
-            Scheduler.Instance.Update();
-        }
-    }
-
     [Fact]
-    public void TimerFiresOnceAfterItsSecondsAndLoopRearms()
+    public void TimerFiresOnceAfterItsSecondsLoopRearmsAndFrameEntryFiresAfterItsFrames()
     {
         TestWorld.Load(() => { });
-        int once = 0;
+        int once = 0, frame = 0;
         Scheduler.Instance.AddTimer(0.5f, false, () => once++);
         Scheduler.Instance.AddTimer(0.5f, true, Count);
-        Tick(29);
+        Scheduler.Instance.AddFrame(2, false, () => frame++);
+        TestWorld.Tick(1 / 60f);
+        Assert.Equal(0, frame);
+        TestWorld.Tick(1 / 60f);
+        Assert.Equal(1, frame);
+        TestWorld.Tick(27 / 60f);
         Assert.Equal(0, once);
-        Tick(1);
+        TestWorld.Tick(1 / 60f);
         Assert.Equal(1, once);
-        Tick(60);
+        TestWorld.Tick(1f);
         Assert.Equal(1, once);
+        Assert.Equal(1, frame);
         Assert.Equal(3, _calls);
-    }
-
-    [Fact]
-    public void FrameEntryFiresAfterItsFrames()
-    {
-        TestWorld.Load(() => { });
-        Scheduler.Instance.AddFrame(2, false, Count);
-        Tick(1);
-        Assert.Equal(0, _calls);
-        Tick(1);
-        Assert.Equal(1, _calls);
     }
 
     [Fact]
@@ -54,7 +40,7 @@ public class SchedulerTests
         Scheduler.Instance.AddTimer(0.1f, false, Count);
         Scheduler.Instance.AddFrame(1, true, new Scheduler.OnScheduler(Count));
         Scheduler.Instance.RemoveTimer(new Scheduler.OnScheduler(Count));
-        Tick(20);
+        TestWorld.Tick(0.5f);
         Assert.Equal(0, _calls);
     }
 
@@ -70,10 +56,10 @@ public class SchedulerTests
             Scheduler.Instance.AddFrame(1, false, () => order.Add("added"));
         });
         Scheduler.Instance.AddFrame(1, false, Count);
-        Tick(1);
+        TestWorld.Tick(1 / 60f);
         Assert.Equal(new[] { "first" }, order);
         Assert.Equal(0, _calls);
-        Tick(1);
+        TestWorld.Tick(1 / 60f);
         Assert.Equal(new[] { "first", "added" }, order);
     }
 }

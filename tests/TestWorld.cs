@@ -1,12 +1,26 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: NoGameException]
+
+// Fails a test in which the game logged an exception.
+[AttributeUsage(AttributeTargets.Assembly)]
+public class NoGameExceptionAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+{
+    public override void After(MethodInfo methodUnderTest)
+    {
+        List<string> thrown = TestWorld.Log.FindAll(line => line.StartsWith("Exception: "));
+        TestWorld.Log.Clear();
+        Assert.True(thrown.Count == 0, string.Join("\n", thrown));
+    }
+}
 
 // Sets the engine stand-in up for one test: fresh prefs, fresh game singletons, a scene built anew.
 public static class TestWorld
@@ -50,5 +64,29 @@ public static class TestWorld
     public static void Seconds(float seconds)
     {
         Engine.RunFrames(seconds);
+    }
+
+    // Frames with the Scheduler ticked once each, as FirstSetup does.
+    public static void Tick(float seconds)
+    {
+        for (int i = (int)(seconds * 60 + 0.5f); i > 0; i--)
+        {
+            Frames(1);
+            Scheduler.Instance.Update();
+        }
+    }
+
+    public static void WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 600 && !done(); i++)
+        {
+            Frames(1);
+        }
+        Assert.True(done());
+    }
+
+    public static int Count(string text)
+    {
+        return Log.Count(l => l.Contains(text));
     }
 }

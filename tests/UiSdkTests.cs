@@ -7,24 +7,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 3, 4, 11, 13, 14, 17 and the rewarded ad, through the UI, DOTween and phone stand-ins.
+// Jobs 4, 11, 13, 14, 17 and the rewarded ad, through the UI, DOTween and phone stand-ins.
 public class UiSdkTests
 {
-    static int Count(string text)
-    {
-        return TestWorld.Log.Count(l => l.Contains(text));
-    }
-
-    // Frames with the Scheduler ticked once each, as FirstSetup does.
-    static void Tick(float seconds)
-    {
-        for (int i = (int)(seconds * 60 + 0.5f); i > 0; i--)
-        {
-            TestWorld.Frames(1);
-            Scheduler.Instance.Update();
-        }
-    }
-
     // Main with a UIManager listing T; T inactive under Canvas with a child for each control field.
     static T LoadUi<T>() where T : UIBase
     {
@@ -48,20 +33,6 @@ public class UiSdkTests
     }
 
     [Fact]
-    public void VibrationToggleIsSavedAndGatesTheVibrator()
-    {
-        MenuUI menu = LoadUi<MenuUI>();
-        UIManager.Instance.Open(MenuUI.NAME);
-        Assert.True(menu.Tog_Vibrate.isOn);
-        VibratorTool.Instance.StartVibrator();
-        Assert.Equal(1, Count("Log: [vibrator] StartShock(50, 137)"));
-        menu.Tog_Vibrate.isOn = false;
-        Assert.Equal(0, PlayerPrefs.GetInt("key_VibatorState", 1));
-        VibratorTool.Instance.StartVibrator();
-        Assert.Equal(1, Count("StartShock"));
-    }
-
-    [Fact]
     public void NoAdsIsRefusedUnpaidAndABoughtProductHidesTheBanner()
     {
         MenuUI menu = LoadUi<MenuUI>();
@@ -70,8 +41,8 @@ public class UiSdkTests
         Assert.True(menu.NoADBtn.gameObject.activeSelf);
         menu.NoADBtn.onClick.Invoke();
         TestWorld.Frames(2);
-        Assert.Equal(1, Count("[sdk] pay(6, 1, 去广告, 永久去除被动广告)"));
-        Assert.Equal(1, Count("购买失败回调unpaid"));
+        Assert.Equal(1, TestWorld.Count("[sdk] pay(6, 1, 去广告, 永久去除被动广告)"));
+        Assert.Equal(1, TestWorld.Count("购买失败回调unpaid"));
         Assert.False(GameADManager.instance.NoAds());
         // Only a test can make the phone's billing say paid; the phone then sends the success callback.
         menu.NoADBtn.onClick.Invoke();
@@ -80,8 +51,8 @@ public class UiSdkTests
         bool noAds = GameADManager.instance.NoAds();
         AndroidJavaObject.PaidAmount = 0;
         Assert.True(noAds);
-        Assert.Equal(1, Count("去广告购买成功"));
-        Assert.Equal(1, Count("[sdk] closeBannerAD()"));
+        Assert.Equal(1, TestWorld.Count("去广告购买成功"));
+        Assert.Equal(1, TestWorld.Count("[sdk] closeBannerAD()"));
     }
 
     [Fact]
@@ -89,41 +60,29 @@ public class UiSdkTests
     {
         TestWorld.Load(() => new GameObject("Main"));
         GameADManager.instance.ShowBanner();
-        Func<string> shown = () => Count("openBannerADBottom") + "/" + Count("closeBannerAD");
-        Tick(24.5f);
+        Func<string> shown = () => TestWorld.Count("openBannerADBottom") + "/" + TestWorld.Count("closeBannerAD");
+        TestWorld.Tick(24.5f);
         Assert.Equal("1/0", shown());
-        Tick(1);
+        TestWorld.Tick(1);
         Assert.Equal("1/1", shown());
-        Tick(5);
+        TestWorld.Tick(5);
         Assert.Equal("2/1", shown());
         GameObject.Find("InlandSdk").SendMessage("ADClose", "BANNER,main");
-        Tick(59.5f);
+        TestWorld.Tick(59.5f);
         Assert.Equal("2/1", shown());
-        Tick(1);
+        TestWorld.Tick(1);
         Assert.Equal("3/1", shown());
         // Once no-ads is owned the cycle hides the banner and never shows it again.
         AndroidJavaObject.PaidAmount = 6;
         try
         {
-            Tick(90);
+            TestWorld.Tick(90);
         }
         finally
         {
             AndroidJavaObject.PaidAmount = 0;
         }
         Assert.Equal("3/2", shown());
-    }
-
-    [Fact]
-    public void RewardedAdCallbackReachesTheCallerOnce()
-    {
-        TestWorld.Load(() => new GameObject("Main"));
-        List<string> got = new List<string>();
-        Assert.True(AdController.Instance.ShowIncentivizedAd(got.Add, AwardAdType.revive));
-        Assert.Empty(got);
-        TestWorld.Frames(3);
-        Assert.Equal(new[] { "revive" }, got);
-        Assert.Equal(2, Count("[sdk] hasAwardVideoAD(revive)"));
     }
 
     [Fact]
@@ -137,8 +96,8 @@ public class UiSdkTests
         Assert.True(sdk.IsGotoMarket);
         TestWorld.Frames(2);
         Assert.False(sdk.IsGotoMarket);
-        Assert.Equal(1, Count("Log: [sdk] CustomEvent(win)"));
-        Assert.Equal(1, Count("CDKEY兑换失败:invalid code"));
+        Assert.Equal(1, TestWorld.Count("Log: [sdk] CustomEvent(win)"));
+        Assert.Equal(1, TestWorld.Count("CDKEY兑换失败:invalid code"));
     }
 
     [Fact]
@@ -185,7 +144,7 @@ public class UiSdkTests
         Assert.All(stars, s => Assert.Equal(1f, s.image.color.a));
         rate.Btn_Confirm.onClick.Invoke();
         Assert.False(rate.gameObject.activeSelf);
-        Assert.Equal(1, Count("[sdk] gotoMarket()"));
+        Assert.Equal(1, TestWorld.Count("[sdk] gotoMarket()"));
         Assert.Equal(1, PlayerPrefs.GetInt("RateManager__rateSucceed"));
         Assert.False(RateManager.Instance.CanShow());
     }
@@ -219,6 +178,6 @@ public class UiSdkTests
         rate.Btn_Confirm.onClick.Invoke();
         rm.CompletedP1P2();
         Assert.False(rate.gameObject.activeSelf);
-        Assert.Equal(0, Count("gotoMarket"));
+        Assert.Equal(0, TestWorld.Count("gotoMarket"));
     }
 }
