@@ -24,8 +24,12 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
                 {
                     if (GameObject.Find("Main") != null)
                     {
-                        m_Instance = new GameObject(typeof(T).ToString(), typeof(T)).GetComponent<T>();
-                        m_Instance.transform.parent = GameObject.Find("Main").transform;
+                        T made = new GameObject(typeof(T).ToString(), typeof(T)).GetComponent<T>();
+                        made.transform.parent = GameObject.Find("Main").transform;
+                        // Its Awake may already have cached and initialised it.
+                        if (m_Instance == made)
+                            return m_Instance;
+                        m_Instance = made;
                     }
                 }
 

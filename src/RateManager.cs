@@ -24,6 +24,8 @@ public class RateManager : MonoSingleton<RateManager>
         {
             _completedP1P2Count = 0;
             _openedToday = false;
+            PlayerPrefs.SetInt(key_completedP1P2Count, 0);
+            PlayerPrefs.SetInt(key_openedToday, 0);
         }
         else
         {
@@ -83,7 +85,7 @@ public class RateManager : MonoSingleton<RateManager>
 
     public bool CanShow()
     {
-        return !_rateSucceed && !_openedThisLaunch && InlandSdkTools.instance.ShowMarket();
+        return !_rateSucceed && !_openedToday && !_openedThisLaunch && InlandSdkTools.instance.ShowMarket();
     }
 
     private string GetDateStr()

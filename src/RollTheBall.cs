@@ -1,7 +1,7 @@
 /*
  * Rolls a child model to match its parent's Rigidbody, which must exist at Awake. Each frame it
- * turns by the speed in degrees about Cross(velocity, down), or resets its rotation when
- * AutoRotate is off.
+ * turns by the speed in degrees about the world axis Cross(velocity, down), or resets its
+ * rotation when AutoRotate is off.
  */
 using UnityEngine;
 
@@ -19,7 +19,7 @@ public class RollTheBall : MonoBehaviour {
 	void LateUpdate () {
 		if (AutoRotate) {
 			Vector3 velocity = rigidBody.velocity;
-			transform.Rotate (Vector3.Cross( velocity, Vector3.down), velocity.magnitude);
+			transform.Rotate (Vector3.Cross( velocity, Vector3.down), velocity.magnitude, Space.World);
 		} else {
 			transform.rotation = Quaternion.identity;
 		}

@@ -22,8 +22,7 @@ public class SpeedCont : MonoBehaviour {
 
 	public void StartTimer(){
 		GetComponent<Rigidbody> ().drag = OriDrag;
-		// Every push queues its own Reduce, so an earlier push can restore Drag during a later
-		// one.
+		CancelInvoke ("Reduce");
 		Invoke ("Reduce", Timer);
 	}
 	private void Reduce(){

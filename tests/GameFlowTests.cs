@@ -79,7 +79,12 @@ public class GameFlowTests
         Assert.Null(GameObject.Find("startPoint"));
         Assert.Equal(0.1f, ball.drag);
         TestWorld.Frames(2);
-        Assert.NotEqual(Quaternion.identity, GameObject.Find("Player/Model").transform.rotation);
+        Transform model = GameObject.Find("Player/Model").transform;
+        Assert.NotEqual(Quaternion.identity, model.rotation);
+        // Rolling forward turns about the world's x axis, whichever way the model faces.
+        model.rotation = Quaternion.Euler(0, 90, 0);
+        TestWorld.Frames(1);
+        Assert.True(Vector3.Distance(Vector3.right, model.rotation * Vector3.forward) < 1e-3f);
         TestWorld.Seconds(4f);
         Assert.Equal(1f, ball.drag);
     }
@@ -203,7 +208,7 @@ public class GameFlowTests
         Assert.Null(GameObject.Find("Canvas/GameOverUI"));
         Assert.Equal(LevelManager.ELevelState.Playing, LevelManager.Instance.LevelState);
         Assert.Equal("5", ControlPlayer.Instance.GetComponentInChildren<TextMesh>().text);
-        Program.Run("drag 540 700 640 400");
+        Program.Run("drag 540 700 615 400");
         TestWorld.Seconds(3f);
         Assert.Equal(0.67f, GameObject.Find("Canvas/GameUI/Img_LvProgress").GetComponent<Image>().fillAmount, 2);
 

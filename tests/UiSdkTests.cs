@@ -141,6 +141,8 @@ public class UiSdkTests
         rate.Btn_Later.onClick.Invoke();
         Assert.False(rate.gameObject.activeSelf);
         RateManager.Instance.ShowRateUI();
+        Assert.False(rate.gameObject.activeSelf); // not asked twice in one day
+        UIManager.Instance.Open(RateUI.NAME);
         Assert.All(stars, s => Assert.Equal(1f, s.image.color.a));
         rate.Btn_Confirm.onClick.Invoke();
         Assert.False(rate.gameObject.activeSelf);
@@ -163,6 +165,12 @@ public class UiSdkTests
         rm.PassStage(5);
         Assert.True(rate.gameObject.activeSelf);
         UIManager.Instance.Close(RateUI.NAME);
+        LocalRecord.Level_Unlock(10);
+        rm.PassStage(10);
+        Assert.False(rate.gameObject.activeSelf); // asked once a day
+        // The next day's launch may ask again, but not for a level already played.
+        PlayerPrefs.SetString("RateManager_lastOpenDay", "0_0");
+        rm.Init();
         LocalRecord.Level_SaveScore(5, 3);
         LocalRecord.Level_SaveScore(5, 2);
         LocalRecord.Level_Unlock(5);

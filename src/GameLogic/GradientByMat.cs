@@ -132,7 +132,7 @@ namespace GameLogic
                 int count = Mathf.CeilToInt(FramePerSecond * time);
                 for (int i = 0; i <= count; i++)
                 {
-                    Color color = Color.Lerp(from, to, (float)i / count);
+                    Color color = Color.Lerp(from, to, count == 0 ? 1f : (float)i / count);
                     Material mat = _materialPool.Spawn(true);
                     mat.color = color;
                     mats.Add(mat);

@@ -65,9 +65,11 @@ namespace GameLogic
         {
             int sourceID = MonoSingleton<LvRandomHandler>.Instance.GetLvSourceIDByCurLv(GameBehaviourSingleton<LevelManager>.Instance.GetNextLevelID());
 
+            _loadingIDs.Add(sourceID);
             ResourceRequest requst = Resources.LoadAsync<GameObject>(GetLvPath(sourceID));
 
             yield return requst;
+            _loadingIDs.Remove(sourceID);
 
             var tmp =  requst.asset as GameObject;
 

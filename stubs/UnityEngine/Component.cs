@@ -97,6 +97,11 @@ namespace UnityEngine
         {
             invokes.Add(new KeyValuePair<string, double>(methodName, Engine.time + time));
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            invokes.RemoveAll(i => i.Key == methodName);
+        }
     }
 
     public class YieldInstruction

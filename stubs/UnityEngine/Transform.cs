@@ -3,6 +3,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum Space
+    {
+        World,
+        Self
+    }
+
     public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
@@ -100,11 +106,18 @@ namespace UnityEngine
             get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
         }
 
-        public void Rotate(Vector3 axis, float angle)
+        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
         {
             if (axis.sqrMagnitude > 0f)
             {
-                localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+                if (relativeTo == Space.World)
+                {
+                    rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+                }
+                else
+                {
+                    localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+                }
             }
         }
 

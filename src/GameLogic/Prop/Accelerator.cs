@@ -27,7 +27,7 @@ namespace GameLogic.Prop
 
         void OnTriggerStay(Collider other)
         {
-            if (_forceTarget != null)
+            if (_forceTarget != null && other.gameObject.CompareTag("Player"))
             {
                 _forceTarget.AddForce(Force,ForceMode.Force);
             }
@@ -35,7 +35,10 @@ namespace GameLogic.Prop
 
         void OnTriggerExit(Collider other)
         {
-            _forceTarget = null;
+            if (other.gameObject.CompareTag("Player"))
+            {
+                _forceTarget = null;
+            }
         }
 
     }

@@ -67,6 +67,7 @@ namespace Assets.Script.RandomTool
             byte[] bytes = new byte[4];
             RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
             rng.GetBytes(bytes);
+            rng.Dispose();
             // Seeding from four cryptographic random bytes keeps generators made in quick
             // succession from sharing a time-based seed; the seed may be negative.
             return BitConverter.ToInt32(bytes, 0);
