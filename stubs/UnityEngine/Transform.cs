@@ -5,8 +5,7 @@ namespace UnityEngine
 {
     public enum Space
     {
-        World,
-        Self
+        World
     }
 
     public class Transform : Component
@@ -106,18 +105,12 @@ namespace UnityEngine
             get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
         }
 
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+        // Space.World is the only space the game turns in.
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
             if (axis.sqrMagnitude > 0f)
             {
-                if (relativeTo == Space.World)
-                {
-                    rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-                }
-                else
-                {
-                    localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-                }
+                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
             }
         }
 
