@@ -4,13 +4,11 @@ public class AdController : MonoSingleton<AdController> {
     private int _lvSuccessCounter;
     private float _successAdInterval = 60f;
     private bool _successAdCanShow = true;
-    public AdController() {
-    }
     public void Initialize() {
         GameADManager.instance.Initialize();
         PurchaserManager.instance.Initialize();
-        GameLogic.GameBehaviourSingleton<GameLogic.LevelManager>.Instance.OnLevelCompleted += new System.Action<int>(OnLevelCompleted);
-        GameLogic.GameBehaviourSingleton<GameLogic.LevelManager>.Instance.OnLevelFailed += new System.Action<int>(OnLevelFailed);
+        GameLogic.LevelManager.Instance.OnLevelCompleted += OnLevelCompleted;
+        GameLogic.LevelManager.Instance.OnLevelFailed += OnLevelFailed;
     }
     private void Update() {
         if (!_successAdCanShow) {
@@ -55,15 +53,15 @@ public class AdController : MonoSingleton<AdController> {
             return false;
         }
         _onIncentivizedAdCallback = showedCallback;
-        GameADManager.eventAwardVideoCallBack -= new System.Action<string>(IncentivizedAdCallback);
-        GameADManager.eventAwardVideoCallBack += new System.Action<string>(IncentivizedAdCallback);
+        GameADManager.eventAwardVideoCallBack -= IncentivizedAdCallback;
+        GameADManager.eventAwardVideoCallBack += IncentivizedAdCallback;
         GameADManager.instance.ShowAwardVideo(type.ToString());
         return true;
     }
     private void IncentivizedAdCallback(string eventtype) {
-        if ((object)_onIncentivizedAdCallback != null) {
+        if (_onIncentivizedAdCallback != null) {
             _onIncentivizedAdCallback.Invoke(eventtype);
         }
-        GameADManager.eventAwardVideoCallBack -= new System.Action<string>(IncentivizedAdCallback);
+        GameADManager.eventAwardVideoCallBack -= IncentivizedAdCallback;
     }
 }

@@ -4,13 +4,11 @@ public class GameADManager : UnityEngine.MonoBehaviour {
     private bool getaward;
     private int _bannerCloseCount;
     private float closeAdTime;
-    public GameADManager() {
-    }
     public static GameADManager instance {
         get {
-            if ((UnityEngine.Object)m_Instance == (UnityEngine.Object)null) {
+            if (m_Instance == null) {
                 UnityEngine.GameObject mainObject = UnityEngine.GameObject.Find("Main");
-                if ((UnityEngine.Object)mainObject != (UnityEngine.Object)null) {
+                if (mainObject != null) {
                     m_Instance = mainObject.AddComponent<GameADManager>();
                 }
             }
@@ -18,7 +16,7 @@ public class GameADManager : UnityEngine.MonoBehaviour {
         }
     }
     private void Awake() {
-        if ((UnityEngine.Object)m_Instance == (UnityEngine.Object)null) {
+        if (m_Instance == null) {
             m_Instance = this;
         }
     }
@@ -43,7 +41,7 @@ public class GameADManager : UnityEngine.MonoBehaviour {
         }
         set {
             _isopenad = value;
-            if ((object)eventUpdateAdState != null) {
+            if (eventUpdateAdState != null) {
                 eventUpdateAdState.Invoke();
             }
         }
@@ -52,10 +50,10 @@ public class GameADManager : UnityEngine.MonoBehaviour {
         return PurchaserManager.instance.GetAllMonetary() >= PurchaserManager.NOAD_MONETARY;
     }
     private void OnDisable() {
-        PurchaserManager.eventUpdateAllMonetary -= new System.Action(Purchaser_eventUpdateBanner);
+        PurchaserManager.eventUpdateAllMonetary -= Purchaser_eventUpdateBanner;
     }
     private void OnEnable() {
-        PurchaserManager.eventUpdateAllMonetary += new System.Action(Purchaser_eventUpdateBanner);
+        PurchaserManager.eventUpdateAllMonetary += Purchaser_eventUpdateBanner;
     }
     private void Purchaser_eventUpdateBanner() {
         UpdateBannerState();
@@ -88,18 +86,17 @@ public class GameADManager : UnityEngine.MonoBehaviour {
             return false;
         }
         getaward = false;
-        bool shown = InlandSdkTools.instance.ShowAwardVideo(eventtype);
-        return shown;
+        return InlandSdkTools.instance.ShowAwardVideo(eventtype);
     }
     public static event System.Action<string> eventAwardVideoCallBack;
     public static event System.Action eventAwardVideoClose;
     public void ShowAwardVideoCallBack(string msg) {
         InlandSdkTools.instance.CustomEvent("AD_Finish_" + msg);
-        if ((object)eventUpdateAdState != null) {
+        if (eventUpdateAdState != null) {
             eventUpdateAdState.Invoke();
         }
         getaward = true;
-        if ((object)eventAwardVideoCallBack != null) {
+        if (eventAwardVideoCallBack != null) {
             eventAwardVideoCallBack.Invoke(msg);
         }
     }
@@ -109,7 +106,7 @@ public class GameADManager : UnityEngine.MonoBehaviour {
             if (getaward) {
                 getaward = false;
             }
-            if ((object)eventAwardVideoClose != null) {
+            if (eventAwardVideoClose != null) {
                 eventAwardVideoClose.Invoke();
             }
         }
@@ -152,26 +149,24 @@ public class GameADManager : UnityEngine.MonoBehaviour {
             return;
         }
         if (HasAwardVideoAD(eventtype)) {
-            if ((object)eventUpdateAdState != null) {
+            if (eventUpdateAdState != null) {
                 eventUpdateAdState.Invoke();
             }
             ShowAwardVideo(eventtype);
         }
     }
     public void ADClose(string msg) {
-        string[] parts = msg.Split(new char[] {
-            ','
-        });
+        string[] parts = msg.Split(',');
         if (parts.Length != 2) {
             return;
         }
         if (parts[0] == "BANNER") {
             _bannerCloseCount++;
         }
-        Scheduler.Instance.RemoveTimer(new Scheduler.OnScheduler(ShowBanner));
-        Scheduler.Instance.RemoveTimer(new Scheduler.OnScheduler(HideBanner));
+        Scheduler.Instance.RemoveTimer(ShowBanner);
+        Scheduler.Instance.RemoveTimer(HideBanner);
         if (_bannerCloseCount < 3) {
-            Scheduler.Instance.AddTimer(_bannerCloseCount * 60, false, new Scheduler.OnScheduler(ShowBanner));
+            Scheduler.Instance.AddTimer(_bannerCloseCount * 60, false, ShowBanner);
             closeAdTime = UnityEngine.Time.time;
         }
     }
@@ -185,11 +180,11 @@ public class GameADManager : UnityEngine.MonoBehaviour {
             return;
         }
         InlandSdkTools.instance.ShowBannerAd("main", true);
-        Scheduler.Instance.AddTimer(25f, false, new Scheduler.OnScheduler(HideBanner));
+        Scheduler.Instance.AddTimer(25f, false, HideBanner);
     }
     public void HideBanner() {
         InlandSdkTools.instance.HideBannerAd();
-        Scheduler.Instance.AddTimer(5f, false, new Scheduler.OnScheduler(ShowBanner));
+        Scheduler.Instance.AddTimer(5f, false, ShowBanner);
     }
     private static GameADManager m_Instance = null;
 }

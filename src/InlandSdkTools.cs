@@ -3,13 +3,11 @@ public class InlandSdkTools : UnityEngine.MonoBehaviour {
     private UnityEngine.AndroidJavaObject jo;
     private System.DateTime curdateTime;
     public bool IsGotoMarket;
-    public InlandSdkTools() {
-    }
     public static InlandSdkTools instance {
         get {
-            if ((UnityEngine.Object)m_Instance == (UnityEngine.Object)null) {
+            if (m_Instance == null) {
                 m_Instance = UnityEngine.Object.FindObjectOfType(typeof(InlandSdkTools)) as InlandSdkTools;
-                if ((UnityEngine.Object)m_Instance == (UnityEngine.Object)null && (UnityEngine.Object)UnityEngine.GameObject.Find("Main") != (UnityEngine.Object)null) {
+                if (m_Instance == null && UnityEngine.GameObject.Find("Main") != null) {
                     m_Instance = new UnityEngine.GameObject(typeof(InlandSdkTools).ToString(), new System.Type[] {
                         typeof(InlandSdkTools)
                     }).GetComponent<InlandSdkTools>();
@@ -21,12 +19,12 @@ public class InlandSdkTools : UnityEngine.MonoBehaviour {
         }
     }
     private void Awake() {
-        if ((UnityEngine.Object)m_Instance == (UnityEngine.Object)null) {
+        if (m_Instance == null) {
             m_Instance = this;
         }
     }
     private void IniAnroid() {
-        if ((object)jo == null) {
+        if (jo == null) {
             jc = new UnityEngine.AndroidJavaClass("com.unity3d.player.UnityPlayer");
             jo = jc.GetStatic<UnityEngine.AndroidJavaObject>("currentActivity");
         }
@@ -214,8 +212,7 @@ public class InlandSdkTools : UnityEngine.MonoBehaviour {
     }
     public bool ShowMarket() {
         IniAnroid();
-        bool show = jo.Call<bool>("showMarket", new object[0]);
-        return show;
+        return jo.Call<bool>("showMarket", new object[0]);
     }
     public bool ShowAdTip() {
         IniAnroid();
