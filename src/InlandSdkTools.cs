@@ -109,14 +109,14 @@ public class InlandSdkTools : UnityEngine.MonoBehaviour {
     public void GetStandardTime() {
         IniAnroid();
         long timestamp = jo.Call<long>("getStandardTime", new object[0]);
-        curdateTime = dtVal2Bcd(timestamp);
+        curdateTime = TimestampToDateTime(timestamp);
     }
     public System.DateTime NowTime {
         get {
             return System.DateTime.Now;
         }
     }
-    private ulong GetDateTime(System.DateTime dt) {
+    private ulong GetUnixSeconds(System.DateTime dt) {
         ulong seconds = 0ul;
         try {
             System.DateTime epoch = new System.DateTime(1970, 1, 1);
@@ -125,10 +125,8 @@ public class InlandSdkTools : UnityEngine.MonoBehaviour {
         }
         return seconds;
     }
-    private System.DateTime dtVal2Bcd(long dtVal) {
-        System.DateTime dateTime = new System.DateTime(1970, 1, 1);
-        dateTime = dateTime.AddMilliseconds(dtVal);
-        return dateTime;
+    private System.DateTime TimestampToDateTime(long dtVal) {
+        return new System.DateTime(1970, 1, 1).AddMilliseconds(dtVal);
     }
     public float GetPayAmount() {
         IniAnroid();

@@ -44,12 +44,12 @@ public class TestVibrator : MonoBehaviour
 
     public void StartVibrator()
     {
-        StopCoroutine("BuyAnimator");
-        StartCoroutine("BuyAnimator");
+        StopCoroutine("PulseVibrator");
+        StartCoroutine("PulseVibrator");
     }
 
 
-    IEnumerator BuyAnimator()
+    IEnumerator PulseVibrator()
     {
         long time = (int)slider_milliseconds.value;
         int amplitude = (int)slider_amplitude.value;
