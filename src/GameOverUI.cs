@@ -17,17 +17,17 @@ public class GameOverUI: UIBase {
   }
 
   void ContinueGame() {
-    MonoSingleton<AdController>.Instance.ShowIncentivizedAd((scene) => {
+    AdController.Instance.ShowIncentivizedAd((scene) => {
       if (scene == AwardAdType.revive.ToString())
         Scheduler.Instance.AddFrame(1, false, () => {
-          MonoSingleton<UIManager>.Instance.Close(NAME);
-          MonoSingleton<GameLogic.Game>.Instance.StartGame();
+          UIManager.Instance.Close(NAME);
+          GameLogic.Game.Instance.StartGame();
         });
     }, AwardAdType.revive, true);
   }
 
   void RestartGame() {
-    MonoSingleton<UIManager>.Instance.Close(NAME);
-    MonoSingleton<GameLogic.Game>.Instance.Restart();
+    UIManager.Instance.Close(NAME);
+    GameLogic.Game.Instance.Restart();
   }
 }

@@ -35,7 +35,7 @@ using UnityEngine;
 
             InitLvRandomData(config);
 
-            GameLogic.GameBehaviourSingleton<GameLogic.LevelManager>.Instance.OnLevelCompleted += OnLevelCompleted;//Listen to Level completed
+            GameLogic.LevelManager.Instance.OnLevelCompleted += OnLevelCompleted;//Listen to Level completed
 
             Resources.UnloadAsset(config);
         }

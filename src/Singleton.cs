@@ -11,11 +11,11 @@ public class Singleton<T> where T : new()
     {
         get
         {
-            if (Singleton<T>.instance == null)
+            if (instance == null)
             {
-                Singleton<T>.instance = new T();
+                instance = new T();
             }
-            return Singleton<T>.instance;
+            return instance;
         }
     }
 }

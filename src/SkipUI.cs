@@ -20,7 +20,7 @@ public class SkipUI : UIBase
     public override void Open()
     {
         base.Open();
-        int curLv = GameLogic.GameBehaviourSingleton<GameLogic.LevelManager>.Instance.CurLevel;
+        int curLv = GameLogic.LevelManager.Instance.CurLevel;
         Txt_CurLv.text = curLv.ToString();
         Txt_NextLv.text = (curLv + 1).ToString();
     }

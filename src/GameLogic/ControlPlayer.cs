@@ -69,7 +69,7 @@ namespace GameLogic
 
         private void FixedUpdate()
         {
-            if (!MonoSingleton<Game>.Instance.IsPlaying)
+            if (!Game.Instance.IsPlaying)
             {
                 return;
             }
@@ -175,7 +175,7 @@ namespace GameLogic
         {
             _noneCollisionTimer = 0f;
 
-            MonoSingleton<VibratorTool>.Instance.StartVibrator(50, 137);
+            VibratorTool.Instance.StartVibrator(50, 137);
         }
 
         private void OnTriggerEnter(Collider other)

@@ -158,7 +158,7 @@ namespace GameLogic
         {
             // Input is ignored only when a Game instance exists and reports that it is not
             // playing.
-            if (MonoSingleton<Game>.Instance != null && !MonoSingleton<Game>.Instance.IsPlaying)
+            if (Game.Instance != null && !Game.Instance.IsPlaying)
             {
                 return;
             }

@@ -33,7 +33,7 @@ namespace GameLogic
         {
             // If no LevelManager is in the scene, Instance logs an error and returns null, and
             // later level calls then fail.
-            _levelManager = GameBehaviourSingleton<LevelManager>.Instance;
+            _levelManager = LevelManager.Instance;
         }
 
         public void FirstLoadGame()
@@ -42,7 +42,7 @@ namespace GameLogic
         }
         public void StartGame()
         {
-            MonoSingleton<FightCamera>.Instance.MoveToNearPos();
+            FightCamera.Instance.MoveToNearPos();
             UIManager.Instance.Open("GameUI");
             UIManager.Instance.Close("GameOverUI");
             _levelManager.StartLevel();
@@ -50,7 +50,7 @@ namespace GameLogic
 
         public void GameOver()
         {
-            MonoSingleton<FightCamera>.Instance.MoveToFarPos();
+            FightCamera.Instance.MoveToFarPos();
             UIManager.Instance.Open("GameOverUI");
         }
 
@@ -61,7 +61,7 @@ namespace GameLogic
 
         public void Restart()
         {
-            MonoSingleton<FightCamera>.Instance.MoveToNearPos();
+            FightCamera.Instance.MoveToNearPos();
             _levelManager.RestartLevel();
         }
 

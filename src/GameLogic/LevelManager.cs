@@ -110,7 +110,7 @@ namespace GameLogic
 
         void Awake()
         {
-            _player = MonoSingleton<ControlPlayer>.Instance;
+            _player = ControlPlayer.Instance;
             _curLevel = PlayerPrefs.GetInt("Level_",1);
             LevelState = ELevelState.None;
         }
@@ -125,14 +125,14 @@ namespace GameLogic
             }
             else
             {
-                levelSourceIDByCureLevel = MonoSingleton<LvRandomHandler>.Instance.GetLvSourceIDByCurLv(CurLevel);//Get right level
+                levelSourceIDByCureLevel = LvRandomHandler.Instance.GetLvSourceIDByCurLv(CurLevel);//Get right level
             }
 
             //Clear Datas
             ClearDatas();
 
             //Instantiates
-            _levelRoot = MonoSingleton<LevelPreLoadHandler>.Instance.GetLvBySourceID(levelSourceIDByCureLevel);
+            _levelRoot = LevelPreLoadHandler.Instance.GetLvBySourceID(levelSourceIDByCureLevel);
             CurMaxTargetCount = LevelTargets.Count;
 
             //Set original pos
@@ -155,7 +155,7 @@ namespace GameLogic
         /// </summary>
         public void SkipLevel()
         {
-            MonoSingleton<LvRandomHandler>.Instance.SkipLv(CurLevel);
+            LvRandomHandler.Instance.SkipLv(CurLevel);
 
             GameObject.Destroy(_levelRoot);
 
@@ -183,7 +183,7 @@ namespace GameLogic
             _hitTargetList.Clear();
             _hitTargetCount = 0;
 
-            MonoSingleton<GradientByMat>.Instance.RecycleMats();
+            GradientByMat.Instance.RecycleMats();
         }
 
         void StartNextBall()
@@ -220,7 +220,7 @@ namespace GameLogic
             LevelState = ELevelState.Succeed;
 
             //clear memory
-            MonoSingleton<LevelPreLoadHandler>.Instance.ClearCurLvObj(CurLevel);
+            LevelPreLoadHandler.Instance.ClearCurLvObj(CurLevel);
 
             if (OnLevelCompleted != null) 
                 OnLevelCompleted(CurLevel);
@@ -228,9 +228,9 @@ namespace GameLogic
             //Show rate UI if can 
             if(CurLevel % 5 == 0)
             {
-                if (MonoSingleton<RateManager>.Instance.CanShow())
+                if (RateManager.Instance.CanShow())
                 {
-                    MonoSingleton<RateManager>.Instance.ShowRateUI();//show rate ui if can
+                    RateManager.Instance.ShowRateUI();//show rate ui if can
                 }
             }
 
@@ -258,7 +258,7 @@ namespace GameLogic
             LevelState = ELevelState.Fail;
             //Show level Fail UI
 
-            MonoSingleton<Game>.Instance.GameOver();
+            Game.Instance.GameOver();
 
             if(OnLevelFailed != null)
                 OnLevelFailed(CurLevel);

@@ -24,7 +24,7 @@ namespace GameLogic
                 Debug.LogWarning("LevelObject cant get MeshRenderer comp :" + gameObject.name);
                 return;
             }
-            mLevelManager = GameBehaviourSingleton<LevelManager>.Instance;
+            mLevelManager = LevelManager.Instance;
             InitColor = Renderer.sharedMaterial;
         }
 

@@ -22,7 +22,7 @@ namespace GameLogic
         public override void Init()
         {
             base.Init();
-            _lvRandomHandler = MonoSingleton<LvRandomHandler>.Instance;
+            _lvRandomHandler = LvRandomHandler.Instance;
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace GameLogic
 
         IEnumerator PreloadNextLv()
         {
-            int sourceID = MonoSingleton<LvRandomHandler>.Instance.GetLvSourceIDByCurLv(GameBehaviourSingleton<LevelManager>.Instance.GetNextLevelID());
+            int sourceID = LvRandomHandler.Instance.GetLvSourceIDByCurLv(LevelManager.Instance.GetNextLevelID());
 
             _loadingIDs.Add(sourceID);
             ResourceRequest requst = Resources.LoadAsync<GameObject>(GetLvPath(sourceID));

@@ -45,13 +45,13 @@ namespace GameLogic
             base.Awake();
             Rigidbody = GetComponent<Rigidbody>();
             HitReasonIsPlayer = false;
-            _levelManager = GameBehaviourSingleton<LevelManager>.Instance;
+            _levelManager = LevelManager.Instance;
             _levelManager.RegisterTarget(this);
 
             Invoke("InitPos", .5f);
 
             _originColor = InitColor.color;
-            MonoSingleton<GradientByMat>.Instance.PrepareGradient(Renderer, _originColor, DeathColor, _deathColorTimer);
+            GradientByMat.Instance.PrepareGradient(Renderer, _originColor, DeathColor, _deathColorTimer);
         }
 
         protected void InitPos()
@@ -89,7 +89,7 @@ namespace GameLogic
 
         void Die()
         {
-            MonoSingleton<EffectPoolManager>.Instance.GetTargetEffectInstance(transform.position);
+            EffectPoolManager.Instance.GetTargetEffectInstance(transform.position);
 
             _isDie = true;
             gameObject.SetActive(false);//Set false to invisible
@@ -125,7 +125,7 @@ namespace GameLogic
             IsHitting = true;
             HitReasonIsPlayer = true;
 
-            MonoSingleton<GradientByMat>.Instance.BeginGradient(Renderer, _originColor, DeathColor, _deathColorTimer);
+            GradientByMat.Instance.BeginGradient(Renderer, _originColor, DeathColor, _deathColorTimer);
             Scheduler.Instance.AddTimer(_deathColorTimer,false,delegate { dieAnimCompleted = true;});
             Scheduler.Instance.AddFrame(2, false, SendBeenHit);
             

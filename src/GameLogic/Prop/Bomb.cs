@@ -27,7 +27,7 @@ namespace GameLogic.Prop
         {
             base.Awake();
             _didboom = false;
-            _levelManager = GameBehaviourSingleton<LevelManager>.Instance;
+            _levelManager = LevelManager.Instance;
             _levelManager.RegisterTarget(this);
         }
 
@@ -50,11 +50,11 @@ namespace GameLogic.Prop
             if (_didboom) return;
             _didboom = true;
 
-            MonoSingleton<EffectPoolManager>.Instance.GetBombEffectInstance(transform.position);
+            EffectPoolManager.Instance.GetBombEffectInstance(transform.position);
 
             //爆炸后隐藏
             gameObject.SetActive(false);
-            var levelTargets = GameBehaviourSingleton<LevelManager>.Instance.LevelTargets;
+            var levelTargets = LevelManager.Instance.LevelTargets;
             for (int i = 0; i < levelTargets.Count; i++)
             {
                 Vector3 off = levelTargets[i].transform.position - transform.position;
@@ -71,7 +71,7 @@ namespace GameLogic.Prop
 
         private void DelayTriggerBomb()
         {
-            var levelBombs = GameBehaviourSingleton<LevelManager>.Instance.LevelBombs;
+            var levelBombs = LevelManager.Instance.LevelBombs;
             for (int i = 0; i < levelBombs.Count; i++)
             {
                 if (levelBombs[i] != this)
