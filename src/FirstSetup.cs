@@ -11,7 +11,7 @@ public class FirstSetup : MonoBehaviour
     {
         Application.targetFrameRate = 60;
         AdController.Instance.Initialize();
-        UIManager.Instance.Open("MenuUI");
+        UIManager.Instance.Open(MenuUI.NAME);
         Game.Instance.FirstLoadGame();
         AdController.Instance.ShowBannerAd();
     }

@@ -44,7 +44,7 @@ public class GameUI: UIBase {
   }
   #endregion
   void BtnEvnt_Skip() {
-    UIManager.Instance.Open("SkipUI");
+    UIManager.Instance.Open(SkipUI.NAME);
   }
 
   void LevelCompleted(int lv) {

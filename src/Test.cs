@@ -3,6 +3,6 @@ using UnityEngine;
 public class Test : MonoBehaviour {
   [ContextMenu("OpenRate")]
   void OpenRate() {
-    UIManager.Instance.Open("RateUI");
+    UIManager.Instance.Open(RateUI.NAME);
   }
 }

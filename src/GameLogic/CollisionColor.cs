@@ -23,7 +23,7 @@ namespace GameLogic
 
         private void OnCollisionEnter(Collision collision)
         {
-            if (collision.gameObject.CompareTag("Player"))
+            if (collision.gameObject.CompareTag(Const.Tags.Player))
             {
                 _meshRenderer.sharedMaterial = Collision;
                 Invoke("DelaySetNormalColor", .1f);

@@ -13,7 +13,7 @@ namespace GameLogic
 
         private void OnCollisionEnter(Collision collision)
         {
-            if (collision.gameObject.CompareTag("Player") || collision.gameObject.CompareTag("LevelTarget"))
+            if (collision.gameObject.CompareTag(Const.Tags.Player) || collision.gameObject.CompareTag(Const.Tags.LevelTarget))
             {
                 if (NeedToKillTweenObjs != null && NeedToKillTweenObjs.Length > 0)
                 {

@@ -124,7 +124,7 @@ namespace GameLogic
             }
 
             //飞出去了也算结束
-            if (Mathf.Abs(transform.position.y) > 10 ||
+            if (Mathf.Abs(transform.position.y) > LevelManager.SceneLimitY ||
                 (Mathf.Abs(transform.position.x) > 7.5f || Mathf.Abs(transform.position.z) > 13f))
             {
                 // These bounds are world coordinates, 7.5 on x, 13 on z and 10 on y either way,

@@ -43,15 +43,15 @@ namespace GameLogic
         public void StartGame()
         {
             FightCamera.Instance.MoveToNearPos();
-            UIManager.Instance.Open("GameUI");
-            UIManager.Instance.Close("GameOverUI");
+            UIManager.Instance.Open(GameUI.NAME);
+            UIManager.Instance.Close(GameOverUI.NAME);
             _levelManager.StartLevel();
         }
 
         public void GameOver()
         {
             FightCamera.Instance.MoveToFarPos();
-            UIManager.Instance.Open("GameOverUI");
+            UIManager.Instance.Open(GameOverUI.NAME);
         }
 
         public void SkipLevel()

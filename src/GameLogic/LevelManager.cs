@@ -65,7 +65,7 @@ namespace GameLogic
             set
             {
                 _curLevel = value;
-                PlayerPrefs.SetInt("Level_", _curLevel);
+                PlayerPrefs.SetInt(Const.PlayerPrefsKey.Level, _curLevel);
             }
         }
 
@@ -111,7 +111,7 @@ namespace GameLogic
         void Awake()
         {
             _player = ControlPlayer.Instance;
-            _curLevel = PlayerPrefs.GetInt("Level_",1);
+            _curLevel = PlayerPrefs.GetInt(Const.PlayerPrefsKey.Level,1);
             LevelState = ELevelState.None;
         }
 
@@ -145,7 +145,7 @@ namespace GameLogic
         /// </summary>
         public void StartLevel()//Start level
         {
-            _player.Life = 5;
+            _player.Life = Const.PlayerDefaultLife;
             LevelState = ELevelState.Playing;//Change to playing
             StartNextBall();
         }

@@ -99,7 +99,7 @@ namespace GameLogic
 
         void OnCollisionEnter(Collision collision)
         {
-            if (collision.gameObject.CompareTag("Player"))
+            if (collision.gameObject.CompareTag(Const.Tags.Player))
             {//Collide with Player 
                 BeenHitByPlayer();
                 return;

@@ -18,7 +18,7 @@ namespace GameLogic.Prop
         
         void OnTriggerEnter(Collider other)
         {
-            if (other.gameObject.CompareTag("Player"))
+            if (other.gameObject.CompareTag(Const.Tags.Player))
             {
                 _forceTarget = other.GetComponent<Rigidbody>();
                 _anim.Play("effect_jiasu");                
@@ -27,7 +27,7 @@ namespace GameLogic.Prop
 
         void OnTriggerStay(Collider other)
         {
-            if (_forceTarget != null && other.gameObject.CompareTag("Player"))
+            if (_forceTarget != null && other.gameObject.CompareTag(Const.Tags.Player))
             {
                 _forceTarget.AddForce(Force,ForceMode.Force);
             }
@@ -35,7 +35,7 @@ namespace GameLogic.Prop
 
         void OnTriggerExit(Collider other)
         {
-            if (other.gameObject.CompareTag("Player"))
+            if (other.gameObject.CompareTag(Const.Tags.Player))
             {
                 _forceTarget = null;
             }

@@ -32,7 +32,7 @@ namespace GameLogic.Prop
 
         void OnCollisionEnter(Collision collision)
         {
-            if(collision.gameObject.CompareTag("Player"))
+            if(collision.gameObject.CompareTag(Const.Tags.Player))
             {
                 _bounceTimer++;
                 if(_bounceTimer > BounceTime)

@@ -45,7 +45,7 @@ namespace GameLogic.Prop
         {
             if (_invalid) return;
             if (_workState == EWorkState.Transting) return;
-            if (other.gameObject.CompareTag("Player"))
+            if (other.gameObject.CompareTag(Const.Tags.Player))
             {//Player into this one
 
                 isFromMe = true;
