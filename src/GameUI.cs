@@ -71,10 +71,10 @@ public class GameUI: UIBase {
   }
 
   void OnLvProgress(int count) {
-    Img_LvProgress.fillAmount = Mathf.Clamp01((float)count / (float)_maxLvTargetCount);
+    Img_LvProgress.fillAmount = Mathf.Clamp01((float)count / _maxLvTargetCount);
 
     if(Img_LvProgress.fillAmount == 1) {
-      Trans_NextLv.DOScale(1.2f, 0.2f).SetLoops(2, DG.Tweening.LoopType.Yoyo);
+      Trans_NextLv.DOScale(1.2f, 0.2f).SetLoops(2, LoopType.Yoyo);
     }
   }
 

@@ -82,8 +82,7 @@ using UnityEngine;
             }
 
             int dif = curLv % 5;
-            int res = remainLvs[dif][0];
-            return res;
+            return remainLvs[dif][0];
         }
 
         void LogList(List<int> tmp, string name, StringBuilder sb)

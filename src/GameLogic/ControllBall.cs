@@ -247,8 +247,7 @@ namespace GameLogic
             // Ray-plane intersection, where d is how far along the ray the plane lies. Example: a
             // ray from height 10 pointing straight down meets a plane at height 0.5 after d = 9.5.
             float d = (Vector3.Dot(planPoint - ray.origin, normal) / Vector3.Dot(ray.direction, normal));
-            Vector3 worldPos = ray.origin + ray.direction * d;
-            return worldPos;
+            return ray.origin + ray.direction * d;
         }
 
         public void ReActiveControl()

@@ -207,9 +207,7 @@ namespace GameLogic
 
         public int GetNextLevelID()
         {
-            int curLv = CurLevel;
-            curLv++;
-            return curLv;
+            return CurLevel + 1;
         }
 
         void LevelComplete()
