@@ -3,7 +3,7 @@ using GameLogic.Prop;
 using UnityEngine;
 using Xunit;
 
-// Job 12: each prop of the shipped levels met by the real ball, with the game playing.
+// Each prop of the shipped levels met by the real ball, with the game playing.
 public class PropTests
 {
     // Scene 0 with level N as the game loads it, started from the menu; gives the ball.

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 4, 11, 13, 14, 17 and the rewarded ad, through the UI, DOTween and phone stand-ins.
+// No-ads, rate prompt, banner cycle, camera and UI motion, SDK bridge and the rewarded ad, through the UI, DOTween and phone stand-ins.
 public class UiSdkTests
 {
     // Main with a UIManager listing T; T inactive under Canvas with a child for each control field.

@@ -263,7 +263,7 @@ namespace UnityEngine
             }
         }
 
-        // One frame of the player loop, as the design lists it.
+        // One frame of the player loop: Start, fixed steps with physics, Update, coroutines, tweens, LateUpdate and OnGUI.
         public static void RunFrame()
         {
             inFrame = true;
