@@ -6,9 +6,9 @@ using Xunit;
 // Loading (Resources), the level order (LvRandomHandler) and levels as LevelManager loads them.
 public class LevelTests
 {
-    static LevelManager Levels { get { return GameBehaviourSingleton<LevelManager>.Instance; } }
+    static LevelManager Levels { get { return LevelManager.Instance; } }
 
-    static LvRandomHandler Order { get { return MonoSingleton<LvRandomHandler>.Instance; } }
+    static LvRandomHandler Order { get { return LvRandomHandler.Instance; } }
 
     // Scene 0 as the host builds it, not yet started.
     static void Scene(string prefs = null, bool noRandom = false)

@@ -21,7 +21,7 @@ public class PhysicsTests
             new GameObject("Life", typeof(TextMesh)).transform.SetParent(ball.transform);
             new GameObject("Main", typeof(Game), typeof(LevelManager));
         });
-        GameBehaviourSingleton<LevelManager>.Instance.LevelState = LevelManager.ELevelState.Playing;
+        LevelManager.Instance.LevelState = LevelManager.ELevelState.Playing;
         _player = ControlPlayer.Instance;
         _ball = _player.GetComponent<Rigidbody>();
         TestWorld.Frames(1);
